@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Singleton called after drags, packaging and art refreshes. Passing null stands for no selected
+/// ice cream.
+/// </summary>
+public class EventUnit_IcecreamInventory_SetAlpha : MonoBehaviour
+{
+    public static EventUnit_IcecreamInventory_SetAlpha Instance;
+    [Tooltip("冰淇淋仓库列表")]
+    public List<EventUnit_IcecreamInventory> IcecreamList;
+    [Tooltip("冰淇淋画布组列表")]
+    public List<CanvasGroup> IcecreamCanvasGroup;
+    [Tooltip("冰淇淋色彩状态刷新脚本")]
+    public List<EventUnit_IcecreamInventory_ColorEdit> ColorEditList;
+
+    private void Awake()
+    {
+        if (Instance != null)
+        {
+            // Only the duplicate component is removed, and its GameObject stays.
+            Destroy(this);
+        }
+        else
+        {
+            Instance = this;
+        }
+    }
+
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+
+    // 设置所有冰淇淋的透明度变化
+    public void Cmd_SetIcecreamAlpha(EventUnit_IcecreamInventory Icecream)
+    {
+    }
+    // 设置所有冰淇淋的阴影变化
+    public void Cmd_SetIcecreamColor(EventUnit_IcecreamInventory Icecream)
+    {
+    }
+}

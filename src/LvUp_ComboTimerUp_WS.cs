@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales the combo manager's CleanValue once at start by its level.
+/// </summary>
+public class LvUp_ComboTimerUp_WS : MonoBehaviour
+{
+    #region 升级项关联部分
+    [Tooltip("对应的升级项的ID"), Header("升级项关联部分————————————————")]
+    public string CurrectLvUpInfoID;
+    [Tooltip("对应的升级项"), HideInInspector]
+    public LvUpInfo CurrectLvUpInfo;
+    [Tooltip("升级延迟，等级结算时减去这个值")]
+    public int LvUpDelay;
+    #endregion
+
+    #region 其他内容
+    [Tooltip("设备与等级的关联表"), Header("升级项关联部分————————————————")]
+    public ComboManager Manager;
+    #endregion
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        //初始化
+        if (WorkShop_Manager.Instance != null)
+        {
+            CurrectLvUpInfo = QuestData_Calculator.Instance.Cmd_ReturnCurrectLvUpInfo(CurrectLvUpInfoID);
+            if (CurrectLvUpInfo == null)
+            {
+                Debug.LogWarning("未找到升级项" + CurrectLvUpInfoID);
+                return;
+            }
+
+            //计算出对应等级
+            int SureLv = CurrectLvUpInfo.NowLv - LvUpDelay;
+            if (SureLv < 0)
+            {
+                SureLv = 0;
+            }
+
+            // Each level adds half of the base, e.g. level 2 gives CleanValue * 2.
+            Manager.CleanValue *= 1+SureLv*0.5f;
+        }
+    }
+}
