@@ -583,7 +583,7 @@ public class EventUnit_Inventory : MonoBehaviour
     /// <summary>
     /// SearchType 0 matches by ID prefix, 1 by exact ID; other values return null.
     /// </summary>
-    public Data_Trans Cmd_SearchCurrectItem(string ID, int SearchType)
+    public Data_Trans Cmd_SearchCurrectItem(string ID, int SearchType = 0)
     {
         Data_Trans Result = null;
 

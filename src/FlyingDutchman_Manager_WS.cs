@@ -672,7 +672,7 @@ public class FlyingDutchman_Manager_WS : FlyingDutchman_Manager
                 // GuestList.
                 if(NowGuestAction != SelfGuest && NowGuestAction.GuestPhase == 1 && NowGuestAction.TopLineActive)
                 {
-                    List<int> CounteringGuestOrder = NowGuestAction.GuestOrder.Info;
+                    List<OrderInfo> CounteringGuestOrder = NowGuestAction.GuestOrder.Info;
 
                     if(CounteringGuestOrder.Count > NowGuestCount)
                     {

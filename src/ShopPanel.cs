@@ -154,7 +154,7 @@ public class ShopPanel : MonoBehaviour
     /// </summary>
     public void Cmd_UnlockConfirm()
     {
-        List<ScoreData> ScoreDataList = QuestData_Calculator.Instance.AllScoreInfo;
+        List<ScoreInfo> ScoreDataList = QuestData_Calculator.Instance.AllScoreInfo;
         List<LvUpCharacterInfo> ALL_Character = QuestData_Calculator.Instance.CharacterInfoList;
         foreach (SpineInfo i in UnitSpines)
         {
