@@ -4,7 +4,7 @@ using UnityEngine;
 using static Dragon_FlyUnitCreator;  
 
 /// <summary>
-/// Spawns items in play: group patterns while status is 2, and resets its counters after returning
+/// Spawns items in play: group patterns and fire stones while status is 2, and resets its counters after returning
 /// to status 1.
 /// </summary>
 public class Dragon_FlyUnitCreator : MonoBehaviour
@@ -81,6 +81,7 @@ public class Dragon_FlyUnitCreator : MonoBehaviour
                 RefreshActiveInfo = true;
 
                 Cmd_LoadAction();
+                Cmd_CreatUnit_FireSton();
                 break;
 
         }
