@@ -74,8 +74,9 @@ public class LvUpLogic_PowerHummer : LvUpLogic
         if (ActiveCount > 0 && !Active)
         {
             Active = true;
-            // The hammer manager receives the full duration here and the remaining time each frame
-            // in Update.
+            // Each charge runs the full duration; the hammer manager receives it here and the
+            // remaining time each frame in Update.
+            EffectTimer = EffectTime;
             HummerManager.PowerHummerMode_Time = EffectTime;
 
             ActiveCount--;

@@ -507,7 +507,7 @@ public class WhackMole_LvUpManager : MonoBehaviour
                         if(item.Lv== SelectButton.Info.NowLv)
                         {
                             LvUpInfo_Name_Show.text = item.Name;
-                            S = SelectButton.Info.Describe;
+                            S = item.Describe;
                             break;
                         }
                     }

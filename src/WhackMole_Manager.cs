@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Round flow. GameState: 0 idle, 1 entering, 2 playing, 3 round over waiting for holes, 4
-/// level-up. Update does nothing in state 4, so the timer and level checks pause there.
+/// level-up waiting for holes, 5 upgrade choice. The timer and level checks pause in 4 and 5.
 /// </summary>
 public class WhackMole_Manager : MonoBehaviour
 {
@@ -117,7 +117,9 @@ public class WhackMole_Manager : MonoBehaviour
                 Cmd_TimeActionConfirm();
                 break;
             case 3://回合结束
-                // The round closes only after every hole is fully hidden (state 4).
+            case 4://升级
+                // The round closes, or the level-up choice (state 5) opens, only after every hole
+                // is fully hidden (state 4).
                 bool FinalTime = true;
                 foreach (var v in EventManager.HoleList)
                 {
@@ -127,13 +129,15 @@ public class WhackMole_Manager : MonoBehaviour
                         break;
                     }
                 }
-                if (FinalTime)
+                if (FinalTime && GameState == 4)
+                {
+                    GameState = 5;
+                }
+                else if (FinalTime)
                 {
                     GearAnimator.SetBool("Active", false);
                     GameState = 0;
                 }
-                break;
-            case 4://升级
                 break;
             case 5:
                 break;
