@@ -150,6 +150,8 @@ public class DecorationPanel : MonoBehaviour
                 {
                     NowIcon.Cmd_DecoStatusConfirm();
                 }
+        LootManager.Instance.Cmd_SaveLootInfo();
+        LootManager.Instance.Cmd_SaveDecorationData();
         DoubleChackPanel.SetActive(false);
     }
     public void Cmd_CloseDoubleChack()

@@ -167,6 +167,7 @@ public class GuestCloth_Panel : MonoBehaviour
                     ThePrefabSetting.Panel = this;
                     ThePrefabSetting.CurrectSkinInfo = info;
                     ThePrefabSetting.Cmd_RefreshSpineInfo();
+                    SkinIconList.Add(ThePrefabSetting);
                 }
             }
 
@@ -191,6 +192,7 @@ public class GuestCloth_Panel : MonoBehaviour
                     ThePrefabSetting.Panel = this;
                     ThePrefabSetting.CurrectSkinInfo = info;
                     ThePrefabSetting.Cmd_RefreshSpineInfo();
+                    SkinIconList.Add(ThePrefabSetting);
                 }
             }
 

@@ -71,6 +71,7 @@ public class GuestCloth_SkinIcon : MonoBehaviour
 
     public void Cmd_RefreshSkinSelectStatus()
     {
+        SelectMark.SetActive(CurrectSkin.SkinID == Panel.GuestSkinID);
     }
 
     // 刷新角色现在用的图片

@@ -81,6 +81,8 @@ public class Lottery_Code : MonoBehaviour
     //保存激活码信息
     public void Cmd_SaveCodeInfo()
     {
+        // Like every other save: nothing is written in guest mode or with loadingDevice 1.
+        if (QuestData_Calculator.Instance.GuestMode || QuestData_Calculator.Instance.loadingDevice == 1) return;
         CodeInfo_Save info = new CodeInfo_Save();
         info.PassCodes = PassCodes;
         string path = Path.Combine(Application.persistentDataPath, "Save", "CD.json");          // 定义保存和加载的文件路径
@@ -167,6 +169,14 @@ public class Lottery_Code : MonoBehaviour
                     QuestData_Calculator.Instance.Coin += Info.Count;
                     Info.AfterValue = QuestData_Calculator.Instance.Coin;                                //后面获得提升多少
 
+                    break;
+                case -3:                                                    //红包部分，与抽奖一样计入铜钱
+                case -2:                                                    //铜钱部分
+                    Info.BeforeLv = 0;
+                    Info.AfterLv = 0;
+                    Info.BeforeValue = LootManager.Instance.ChinaCoinCount;
+                    LootManager.Instance.ChinaCoinCount += Info.Count;
+                    Info.AfterValue = LootManager.Instance.ChinaCoinCount;
                     break;
                 case 0:                                                    //拐杖糖部分
                     Info.BeforeLv = 0;

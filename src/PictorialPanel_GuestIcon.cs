@@ -137,7 +137,6 @@ public class PictorialPanel_GuestIcon : MonoBehaviour
             {
                 Animator.Play("标准");
                 CurrectSpine.color = FarColor;
-                CurrectSpine.color = NearColor;
                 UnitShow.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
             }
         }

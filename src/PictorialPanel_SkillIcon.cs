@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One affection skill icon; it stores its rest position at Start so position offsets never
-/// accumulate.
+/// One affection skill icon; it stores its rest position at Awake (before the panel selects the
+/// first icon) so position offsets never accumulate.
 /// </summary>
 public class PictorialPanel_SkillIcon : MonoBehaviour
 {
@@ -15,11 +15,14 @@ public class PictorialPanel_SkillIcon : MonoBehaviour
     public RectTransform ArtUnit;
     public Animator BreathAni;
     private Vector2 Pos;
+    void Awake()
+    {
+        Pos = ArtUnit.anchoredPosition;
+    }
     void Start()
     {
         UnlockInfo_Show.text = "Lv"+UnlockLv.ToString();
         CurrectIcon.sprite = CurrectSkillData.SkillIcon;
-        Pos = ArtUnit.anchoredPosition;
     }
 
     public void Cmd_ButtonDown_selectSkill()

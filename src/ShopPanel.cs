@@ -487,12 +487,13 @@ public class ShopPanel : MonoBehaviour
         }
     }
     /// <summary>
-    /// Coin and level change without rechecking affordability. The caller relies on AbleLvUp having
-    /// been set by Cmd_AbleLvUpConfirm. The coins spent are also added to the character's
-    /// experience.
+    /// Buys only while AbleLvUp (set by Cmd_AbleLvUpConfirm, and again after each purchase) holds, so
+    /// a second press cannot pass the max level or the coins. The coins spent are also added to the
+    /// character's experience.
     /// </summary>
     public void Cmd_LvUpConfirm()
     {
+        if (!AbleLvUp) return;
         QuestData_Calculator.Instance.Coin -= NowNeedCost;
         CurrectCharacter.NowExp += NowNeedCost;
         SelectingLvUpInfo.NowLv += 1;
