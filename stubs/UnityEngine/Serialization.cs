@@ -28,6 +28,12 @@ namespace UnityEngine
 
         static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
+        static Type ElementType(Type t) => t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+
+        // A list or array is serialized only when its elements are.
+        static bool IsSerializedElement(Type t) =>
+            t.IsPrimitive || t.IsEnum || t == typeof(string) || IsEngineObject(t) || t.IsValueType && t.IsSerializable || IsSerializableClass(t);
+
         /// <summary>Gives the serialized fields that are still null what the engine's serializer would: a new instance of a
         /// [Serializable] class (its fields filled too), an empty list or array, an empty string.</summary>
         public static void FillDefaults(object target, int depth = 0)
@@ -38,6 +44,7 @@ namespace UnityEngine
                 if (f.GetValue(target) != null) continue;
                 Type t = f.FieldType;
                 if (t == typeof(string)) f.SetValue(target, "");
+                else if ((t.IsArray || IsList(t)) && !IsSerializedElement(ElementType(t))) continue;
                 else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
                 else if (IsList(t)) f.SetValue(target, Activator.CreateInstance(t));
                 else if (IsSerializableClass(t))

@@ -1,7 +1,10 @@
 // Plays the engine's host for the tests: a clean world per test, a save folder of its own, and small builders for a
 // scene's objects as an inspector would hold them.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +14,16 @@ public abstract class HostTest : IDisposable
 {
     protected readonly string SaveDir;
 
+    // The game's static fields (singletons, the object pool, counters) as a fresh start has them.
+    static readonly List<(FieldInfo field, object value)> FreshStatics = typeof(QuestData_Calculator).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters).Append(typeof(SingletonBase<BufferPoolManager>))
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToList();
+
     protected HostTest()
     {
         Engine.Reset();
+        foreach ((FieldInfo field, object value) in FreshStatics) field.SetValue(null, value);
         UnityEngine.Random.InitState(1);
         SaveDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(SaveDir, "Save"));
