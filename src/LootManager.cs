@@ -82,6 +82,7 @@ public class LootManager : MonoBehaviour
         else
         {
             Instance = this;
+            DontDestroyOnLoad(gameObject);//管理器跨场景保留
         }
 
     }

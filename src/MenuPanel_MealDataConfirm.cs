@@ -25,6 +25,7 @@ public class MenuPanel_MealDataConfirm : MonoBehaviour
             return;
         }
         Instance = this;
+        DontDestroyOnLoad(gameObject);//管理器跨场景保留
         #endregion
     }
 

@@ -157,6 +157,7 @@ public class QuestData_Calculator : MonoBehaviour
             return;
         }
         Instance = this;
+        DontDestroyOnLoad(gameObject);//管理器跨场景保留
         // Settings are read before the selection is cleared. NowPlayQuest -1 means no level is
         // chosen yet.
         Cmd_LoadGameSetting();
@@ -361,6 +362,7 @@ public class QuestData_Calculator : MonoBehaviour
                         AddInQuestData.StarScore_1 = Mathf.FloorToInt(Mathf.Lerp((float)MinQuestData.StarScore_1, (float)MaxQuestData.StarScore_1, (float)j / ((float)TrueValue - 1)));
                         AddInQuestData.StarScore_2 = Mathf.FloorToInt(Mathf.Lerp((float)MinQuestData.StarScore_2, (float)MaxQuestData.StarScore_2, (float)j / ((float)TrueValue - 1)));
                         AddInQuestData.StarScore_3 = Mathf.FloorToInt(Mathf.Lerp((float)MinQuestData.StarScore_3, (float)MaxQuestData.StarScore_3, (float)j / ((float)TrueValue - 1)));
+                        AddInQuestData.Locked = MinQuestData.Locked;
                         AddInQuestData.MapMode = 0;
                         if (AddInQuestData.QuestNum >= BeachMKRange.x && AddInQuestData.QuestNum <= BeachMKRange.y)
                         {
@@ -499,8 +501,8 @@ public class QuestData_Calculator : MonoBehaviour
                                     break;
                                 }
                                 CurrInSave.NowLv = CurrInRule.NowLv;
-                                // A saved level above the current MaxLv is clamped down to MaxLv.
-                                if (CurrInSave.NowLv > CurrInSave.MaxLv)
+                                // A saved level above the current MaxLv is clamped down to MaxLv; MaxLv -1 means no cap.
+                                if (CurrInSave.MaxLv != -1 && CurrInSave.NowLv > CurrInSave.MaxLv)
                                 {
                                     CurrInSave.NowLv = CurrInSave.MaxLv;
                                     break;

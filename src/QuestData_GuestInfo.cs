@@ -39,6 +39,7 @@ public class QuestData_GuestInfo : MonoBehaviour
             return;
         }
         Instance = this;
+        DontDestroyOnLoad(gameObject);//管理器跨场景保留
         #endregion
     }
 

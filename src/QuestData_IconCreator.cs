@@ -194,7 +194,7 @@ public class QuestData_IconCreator : MonoBehaviour
             RefreshVector = new Vector2((float)SelectPos / GridCount, 0);
         }
 
-        // A first build starts at the left. Otherwise a remembered NowPlayQuest overrides the
+        // A rebuild starts at the left. On a first build a remembered NowPlayQuest overrides the
         // progress position, and -1 means none is stored.
         if (EmptyStatus == true)
         {
@@ -413,9 +413,8 @@ public class QuestData_IconCreator : MonoBehaviour
         string Temp_SceneID = "MainScene";
         foreach (RogueType rt in Manager.RogueCalculator.RogueTypeData)
         {
-            // This only matches a range whose lower bound equals the stored layer. If nothing
-            // matches, MainScene is loaded.
-            if(rt.LayerRange.x >= Manager.RogueCalculator.infinityScore.Layer && rt.LayerRange.x <= Manager.RogueCalculator.infinityScore.Layer)
+            // The range whose x..y holds the stored layer. If nothing matches, MainScene is loaded.
+            if(rt.LayerRange.x <= Manager.RogueCalculator.infinityScore.Layer && rt.LayerRange.y >= Manager.RogueCalculator.infinityScore.Layer)
             {
                 Temp_SceneID = rt.SceneID;
             }
@@ -428,7 +427,7 @@ public class QuestData_IconCreator : MonoBehaviour
     /// </summary>
     public void Cmd_ResetScoreData()
     {
-        string ScoreData_Path = Path.Combine(Application.persistentDataPath, "Save", "ScoreInfo.json");
+        string ScoreData_Path = Path.Combine(Application.persistentDataPath, "Save", "ScoreInfo_F.json");
         if (File.Exists(ScoreData_Path))
         {
             File.Delete(ScoreData_Path);

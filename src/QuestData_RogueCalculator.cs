@@ -29,6 +29,7 @@ public class QuestData_RogueCalculator : MonoBehaviour
             return;
         }
         Instance = this;
+        DontDestroyOnLoad(gameObject);//管理器跨场景保留
     }
 
     //无尽模式的层数记录
