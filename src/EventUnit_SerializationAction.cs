@@ -87,7 +87,10 @@ public class EventUnit_SerializationAction : MonoBehaviour, IPointerDownHandler,
 
     void Start()
     {
-        
+        //获取按钮本体的位置
+        ButtonRect = GetComponent<RectTransform>();
+        ButtonArt = GetComponent<Image>();
+        StartPos = ButtonRect.anchoredPosition;
     }
 
     void Update()
@@ -457,8 +460,6 @@ public class EventUnit_SerializationAction : MonoBehaviour, IPointerDownHandler,
                 }
                 else
                 {
-                    // StartPos is never assigned in this class, so the control snaps to its
-                    // default value, the anchor origin.
                     ButtonRect.anchoredPosition = StartPos;
                 }
                 break;

@@ -52,7 +52,8 @@ public class QuestData_TipModeIcon : MonoBehaviour
         {
             Manager.SelectQuestData = CurrectData;
             Manager.SelectScoreInfo = CurrectScore;
-            Manager.PlayMode = Manager.NowPlayMode;
+            //关卡内的玩法编号：1爬塔 2集赞 3小费（地图的分组里小费是1）
+            Manager.PlayMode = 3;
             QuestData_Calculator.Instance.NowPlayQuest = this.gameObject.transform.GetSiblingIndex();
             QuestData_IconCreator.Instance.Cmd_QuestInfoShow();
         }

@@ -174,9 +174,10 @@ public class ShelvesManager : MonoBehaviour
                         }
                         GlobalInventory.Instance.refreshEvent = true;
                         Sell_NewIcon.GetComponent<EventUnit_SandToGuest>().CurrectShelve = this;
-                        // Runs whenever a dish is shelved, so the source must have
-                        // MealInfo_Burger_Color.
-                        CurrectInventory.GetComponent<MealInfo_Burger_Color>().Cmd_ChangeColor();
+                        if (CurrectInventory.GetComponent<MealInfo_Burger_Color>() != null)
+                        {
+                            CurrectInventory.GetComponent<MealInfo_Burger_Color>().Cmd_ChangeColor();
+                        }
                     }
                     break;
 

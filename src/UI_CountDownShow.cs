@@ -68,9 +68,7 @@ public class UI_CountDownShow : MonoBehaviour
             TimeImage[2].sprite = NumberSprites[Second_Last];
             TimeImage[3].sprite = NumberSprites[Second_First];
 
-            // TargetTime now holds only the seconds part, so this check is also true at whole
-            // minutes such as 60 or 120.
-            if (TargetTime <= 0)
+            if ((int)(QuestManager.QuestTime - QuestManager.QuestTimer) <= 0)
             {
                 TimeUnit.SetActive(false);
                 CloseUnit.SetActive(true);
