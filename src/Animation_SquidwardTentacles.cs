@@ -404,7 +404,7 @@ public class Animation_SquidwardTentacles : MonoBehaviour
         if(BestServiceEvent.Active)
         {
             //如果“更好的服务态度”未到达三阶
-            if(BestServiceEvent.EventCount < 10)
+            if(BestServiceEvent.EventCount < 3)
             {
                 CurrectSpine.AnimationState.SetAnimation(0, "待机_客人来了", true);
                 ShadowSpine.AnimationState.SetAnimation(0, "待机_客人来了", true);

@@ -1604,6 +1604,7 @@ public class GuestAction : MonoBehaviour
 
         if (!IsComplete && Drink_Change)
         {
+            Drink_Change = false;
             MealEffectInfo_Manager.Instance.Cmd_ChangeOrderToDrink(this);
         }
 
@@ -1995,8 +1996,7 @@ public class GuestAction : MonoBehaviour
                 Cmd_CoinDrop_Confirm((int)AllChocoValue, 0);
                 Cmd_CoinDrop_Confirm(ComboCoinValue, 0);
                 GuestPhase = (int)GuestPhaseEnum.等巧克力娃;
-                Timer = 0;
-                KeepTime = 3;
+                KeepTime = Timer = this.GetComponent<GuestAction_BarnacleBoy>().EatingTime;
                 break;
             case (int)GuestInfo.GuestTypeEnum.拉里:
                 Cmd_CoinDrop_Confirm((int)AllChocoValue, 0);
@@ -2071,6 +2071,8 @@ public class GuestAction : MonoBehaviour
                 GuestPhase = (int)GuestPhaseEnum.离开;
                 break;
         }
+        Cmd_CoinDrop_Confirm(TotalCoinCount, -1);
+        TotalCoinCount = 0;
     }
 
     /// <summary>

@@ -57,6 +57,13 @@ public class GuestAction_Doctor : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (Action.GuestPhase == 1 && Active == false && Action.TopLineActive == true && Action.Timer / Action.KeepTime >= TrueActiveRate)
+        {
+            Active = true;
+            CurrectSpine.Cmd_SkillActive();
+            Action.SkillMode = true;
+            Cmd_ChangeBurgerToSalad();
+        }
     }
 
     /// <summary>

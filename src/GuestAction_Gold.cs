@@ -42,6 +42,7 @@ public class GuestAction_Gold : MonoBehaviour
         }
         
         Active = false;
+        BBQCoverEvent.Cmd_LoadEvent();
         
         if (QuestData_Calculator.Instance != null) //使用动态计算方式确定开启概率
         {
@@ -49,7 +50,6 @@ public class GuestAction_Gold : MonoBehaviour
             
             if (CurrectLvUpInfo == null)
             {
-                // Returning here skips BBQCoverEvent.Cmd_LoadEvent.
                 return;
             }
             
@@ -71,7 +71,6 @@ public class GuestAction_Gold : MonoBehaviour
             }
         }
 
-        BBQCoverEvent.Cmd_LoadEvent();
 
     }
 

@@ -112,6 +112,10 @@ public class GuestAction_Larry : MonoBehaviour
             {
                 CurrectAction.Manager.SPTypeList.Add(4);
                 CurrectAction.Manager.BeforeSPEvent.Add(4);
+                if (CurrectAction.Manager.BeforeSPEvent.Count > 1)
+                {
+                    CurrectAction.Manager.BeforeSPEvent.RemoveAt(0);
+                }
             }
             CurrectAction.Manager.TopTimeEvent.Active = true;
             CurrectAction.Manager.TopTimeEvent_Timer = 0;

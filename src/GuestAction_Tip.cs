@@ -30,7 +30,7 @@ public class GuestAction_Tip : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (QuestEventManager.Instance.TipMode)
+        if (QuestEventManager.Instance != null && QuestEventManager.Instance.TipMode)
         {
             // The two checks only call SetActive when the state actually differs from GiveTip.
             if(GuestTimer.Owner.GiveTip==false&&Icon.activeSelf)

@@ -12,7 +12,7 @@ public class InfinityMode_Teach : MonoBehaviour
     public List<TeachEventInfo> TeachEventInfoList;
     void Awake()
     {
-        
+        TeachActive = true;
     }
     // Start is called before the first frame update
     void Start()

@@ -69,6 +69,7 @@ public class Teach_BeachMode : MonoBehaviour
                     // runs out.
                     TeachEvent02.PremiseEvent.Active = true;
                     TeachData.BeenTeach = true;
+                    Animation_SquidwardTentacles.Instance.TeachMode = false;
                     //保存存档
                     QuestData_Calculator.Instance.Cmd_SaveTeachData();
                 } 

@@ -82,7 +82,7 @@ public class Teach_Spatula : MonoBehaviour
         }
 
         //检测教程是否完成
-        if (TeachEvent03.PremiseEvent.Active)
+        if (TeachEvent03.PremiseEvent.Active && !TeachData.BeenTeach)
         {
             TeachData.BeenTeach = true;
             //保存存档

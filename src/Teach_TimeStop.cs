@@ -19,11 +19,9 @@ public class Teach_TimeStop : MonoBehaviour
     
     void Update()
     {
-        // Active is never set to true here, so QuestStart is written every frame while the event
-        // stays active.
         if (!Active && CurrectEvent.PremiseEvent.Active)
         {
-            Active = false;
+            Active = true;
             QuestEventManager.Instance.QuestStart = true;
         }
     }

@@ -118,7 +118,7 @@ public class WormActicon : MonoBehaviour
             DeleteDelay -= Time.deltaTime;
             if(DeleteDelay <= 0)
             {
-                Manager.BeforeSPEvent.Remove(13);
+                Manager.SPTypeList.Remove(13);
                 Destroy(this.gameObject);
             }
         }
@@ -129,7 +129,7 @@ public class WormActicon : MonoBehaviour
     {
         if(Hit == true)
         {
-            Manager.BeforeSPEvent.Remove(13);
+            Manager.SPTypeList.Remove(13);
             Delete = true;
         }
         else
@@ -162,6 +162,8 @@ public class WormActicon : MonoBehaviour
 
                     Coin.transform.GetComponent<RectTransform>().anchoredPosition = NewPos;
                     Coin.GetComponent<GuestAction_UI_Coin>().CoinValue = 1;
+                    Coin.GetComponent<GuestAction_UI_Coin>().Refresh = true;
+                    Coin.GetComponent<GuestAction_UI_Coin>().Type = 0;
 
                 });
             }
