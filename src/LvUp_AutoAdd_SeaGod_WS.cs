@@ -57,9 +57,8 @@ public class LvUp_AutoAdd_SeaGod_WS : MonoBehaviour
             if (CurrectLvUpInfo == null)
             {
                 Debug.LogError("未找到升级项" + CurrectLvUpInfoID);
-                return;
             }
-            int Data = (CurrectLvUpInfo.NowLv - LvUpDelay);
+            int Data = CurrectLvUpInfo == null ? 0 : (CurrectLvUpInfo.NowLv - LvUpDelay);
             if (Data < 0) { Data = 0; }
             if (Data > 0)
             {

@@ -42,7 +42,7 @@ public class LvUp_PosInventoryConfirm : MonoBehaviour
 			}
 			// The level used is the upgrade level minus LvUpDelay, floored at 0; e.g. level 1 with
 			// delay 2 uses level 0.
-			num = CurrectLvUpInfo.NowLv - LvUpDelay;
+			num = CurrectLvUpInfo == null ? 0 : CurrectLvUpInfo.NowLv - LvUpDelay;
 			if (num < 0)
 			{
 				num = 0;

@@ -149,10 +149,10 @@ public class LvUp_TopTimeChip_WS : LvUp_TopTimeChip
 			//依照设定的范围随机掉落位置
 			Vector2 NowCoinPointInfo = PlayerDataManager.Instance.CoinPoint[1].transform.GetComponent<RectTransform>().anchoredPosition;
 			// Random position within ±CoinRandomValue around the second CoinPoint's
-			// anchoredPosition. That position is then written to the world position.
+			// anchoredPosition, written back as the coin's anchoredPosition.
 			NowCoinPointInfo.x = Random.Range(NowCoinPointInfo.x - PlayerDataManager.Instance.CoinRandomValue.x, NowCoinPointInfo.x + PlayerDataManager.Instance.CoinRandomValue.x);
 			NowCoinPointInfo.y = Random.Range(NowCoinPointInfo.y - PlayerDataManager.Instance.CoinRandomValue.y, NowCoinPointInfo.y + PlayerDataManager.Instance.CoinRandomValue.y);
-			Coin.transform.position = NowCoinPointInfo;
+			Coin.GetComponent<RectTransform>().anchoredPosition = NowCoinPointInfo;
 
 			//金币刷新
 			Coin.GetComponent<GuestAction_UI_Coin>().Refresh = true;

@@ -27,6 +27,8 @@ public class LvUp_TopTimeCountUp_WS : LvUpUnit
 	/// </summary>
 	[Tooltip("升级延迟，等级结算时减去这个值")]
 	public int LvUpDelay;
+	//已经加到进店时间上限的等级
+	private int AppliedLv;
 	#endregion
 	#endregion
 
@@ -46,8 +48,9 @@ public class LvUp_TopTimeCountUp_WS : LvUpUnit
 			{
 				LvUpGradeRate = 0;
 			}
-			//增加进店时间上限
-			PlayerDataManager.Instance.TopTimeCount += LvUpGradeRate;
+			//增加进店时间上限（只加上次之后新增的等级）
+			PlayerDataManager.Instance.TopTimeCount += LvUpGradeRate - AppliedLv;
+			AppliedLv = LvUpGradeRate;
 		}
 	}
 	/// 获得当前关联的升级项
@@ -68,8 +71,9 @@ public class LvUp_TopTimeCountUp_WS : LvUpUnit
 			{
 				LvUpGradeRate = 0;
 			}
-			//增加进店时间上限
-			PlayerDataManager.Instance.TopTimeCount += LvUpGradeRate;
+			//增加进店时间上限（只加上次之后新增的等级）
+			PlayerDataManager.Instance.TopTimeCount += LvUpGradeRate - AppliedLv;
+			AppliedLv = LvUpGradeRate;
 		}
 	}
 }

@@ -75,6 +75,7 @@ public class RogueMode_DataTransmitter : MonoBehaviour
         }
 
         Instance = this;
+        DontDestroyOnLoad(gameObject);//管理器跨场景保留
 
         // The card panel starts hidden and is opened only by Cmd_SetLvUpInfoData_Random.
         SelectionPanel.SetActive(false);
@@ -180,8 +181,8 @@ public class RogueMode_DataTransmitter : MonoBehaviour
         foreach (LvUpInfo RogueCard in AllLvUpInfo)
         {
             // Upgrades already at MaxLv are left out, so a card can never push a level above its
-            // maximum.
-            if (SelectLvUpInfo.Contains(RogueCard.IDNum) && RogueCard.NowLv < RogueCard.MaxLv)
+            // maximum; MaxLv -1 means no cap.
+            if (SelectLvUpInfo.Contains(RogueCard.IDNum) && (RogueCard.MaxLv == -1 || RogueCard.NowLv < RogueCard.MaxLv))
             {
                 var NewSelection = new RogueSelection();
                 NewSelection.Type = 0;
@@ -394,9 +395,6 @@ public class RogueMode_DataTransmitter : MonoBehaviour
             // reordered before this call.
             LvUpCard.Cmd_MovePoint_Active();
         }
-
-        //结束描述显示
-        MealEffectInfo_Manager.Instance.Active = false;
     }
 
     //选择升级项

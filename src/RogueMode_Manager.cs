@@ -170,9 +170,8 @@ public class RogueMode_Manager : MonoBehaviour
 
                 if (SceneAnimator.GetCurrentAnimatorStateInfo(0).IsName("场景_默认"))
                 {
-                    // Return to state 0 only once the camera is back in the default state.
-                    MealEffectInfo_Manager.Cmd_MealEffectInfo_Gear();
-
+                    // Return to state 0 only once the camera is back in the default state; the meal
+                    // manager then applies the level-start effects again (MealEffectInfo_Manager.Update).
                     //回归默认态
                     LayerStatus = 0;
                 }
@@ -220,12 +219,7 @@ public class RogueMode_Manager : MonoBehaviour
             LvUpUnit.Cmd_RefreshLvUpInfo();
         }
 
-        //主界面升级项后更新
-        var LvUpUnit_Main = MainCanvasGrid.GetComponent<LvUpUnit>();
-        if (LvUpUnit_Main != null)
-        {
-            LvUpUnit_Main.Cmd_RefreshLvUpInfo();
-        }
+        //主界面升级项后更新（GetComponentsInChildren 已包含 MainCanvasGrid 自身）
         foreach (LvUpUnit LvUpUnit in MainCanvasGrid.GetComponentsInChildren<LvUpUnit>())
         {
             LvUpUnit.Cmd_RefreshLvUpInfo();
