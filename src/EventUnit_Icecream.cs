@@ -376,6 +376,7 @@ public class EventUnit_IcecreamMeshine : MonoBehaviour
     void Start()
     {
         NowActive = false;
+        Event_IcecreamCraftComplete.Cmd_LoadEvent();
         IcecreamAnimator.Play("冰淇淋机_默认");
     }
 

@@ -36,12 +36,21 @@ public class EventUnit_IcecreamInventory_SetAlpha : MonoBehaviour
     {
     }
 
-    // 设置所有冰淇淋的透明度变化
+    // 设置所有冰淇淋的透明度变化：选中的冰淇淋不透明，其他的半透明；null时全部还原
     public void Cmd_SetIcecreamAlpha(EventUnit_IcecreamInventory Icecream)
     {
+        for (int i = 0; i < IcecreamCanvasGroup.Count; i++)
+        {
+            IcecreamCanvasGroup[i].alpha = Icecream == null || IcecreamList[i] == Icecream ? 1f : 0.5f;
+        }
     }
-    // 设置所有冰淇淋的阴影变化
+    // 设置所有冰淇淋的阴影变化：选中的冰淇淋以外都加上阴影；null时全部还原
     public void Cmd_SetIcecreamColor(EventUnit_IcecreamInventory Icecream)
     {
+        for (int i = 0; i < ColorEditList.Count; i++)
+        {
+            ColorEditList[i].ShadowActive = Icecream != null && IcecreamList[i] != Icecream;
+            ColorEditList[i].Cmd_AddShadowColor();
+        }
     }
 }

@@ -150,8 +150,8 @@ public class EventUnit_Icecream_GetFavor : MonoBehaviour,IBeginDragHandler, IDra
         if (IcecreamFaverInfo != null)
         {
             // A flavour applies only once per ice cream: it must still be unflavoured (0), not in
-            // its fill fade, and its art must be visible. Unlike the click version, no stock is
-            // deducted here.
+            // its fill fade, and its art must be visible. Like the click version, one unit of stock
+            // is deducted.
             if (IcecreamFaverInfo.NowFavor == 0
                 && !IcecreamFaverInfo.ColorChange
                 && IcecreamFaverInfo.IcecreamArt.enabled)
@@ -159,6 +159,7 @@ public class EventUnit_Icecream_GetFavor : MonoBehaviour,IBeginDragHandler, IDra
                 Debug.LogError("触发了口味变化：" + FavorID);
                 IcecreamFaverInfo.NowFavor = FavorID;
                 IcecreamFaverInfo.ChangeFavor = true;
+                CurrectSource.Count -= 1;
                 IcecreamFaverInfo = null;
                 IceInfo = null;
                 // Other listeners such as Pull.Cmd_PrefectConfirm_Active are notified so they can

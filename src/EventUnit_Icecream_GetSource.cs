@@ -224,6 +224,9 @@ public class EventUnit_Icecream_GetSource : MonoBehaviour, IBeginDragHandler, ID
                 ConeAnimator.Play("通用_震动");
                 if (BoxAnimator != null)
                     BoxAnimator.Play("通用_震动");
+                // The target is dropped here too, so a later refused drag cannot reuse it.
+                IcecreamInventory.IcecreamAnimator.SetBool("呼吸", false);
+                IcecreamInventory = null;
             }
         }
         Using = false;

@@ -24,6 +24,7 @@ public class EventUnit_Sp_IceOrderConfirm : MonoBehaviour, IBeginDragHandler, ID
     public PremiseEventInfo ActiveEvent;
     public void Start()
     {
+        ActiveEvent.Cmd_LoadEvent();
     }
 
 

@@ -144,7 +144,7 @@ public class IceGuestAction : MonoBehaviour
         if (GuestPhase == 1 && CloseConfirm == false)
         {
             //第一次进入时，检查一下任务是否已经开始。如果没有开始，直接离场
-            if(QuestEventManager.Instance!= null && QuestEventManager.Instance.QuestStart == false)
+            if(IceQuestEventManager.Instance!= null && IceQuestEventManager.Instance.QuestStart == false)
             {
                 CloseConfirm = true;                
                 GuestPhase = 2;
@@ -523,6 +523,8 @@ public class IceGuestAction : MonoBehaviour
     /// </summary>
     public virtual void Cmd_GetChoco()
     {
+        // 没有交过餐品的客人也按基础+包装概率掉落徽章
+        NowMedalRate = MedalRate_Base + IcePlayerDataManager.Instance.MedalRate_Package;
         foreach (OrderInfo order in GuestOrder.Info)
         {
             if (CurrectGuestInfo.GuestType != (int)GuestType.PatrickStar)
@@ -601,6 +603,9 @@ public class IceGuestAction : MonoBehaviour
         }
         //加算，并向上取整
         int result = Mathf.CeilToInt(orderValue * BonasRate);
+        // 小费阶段0加算小费（与徽章一样，只给有分数的餐品），阶段2减算交货价值
+        if (TipStatus == 0 && BonasRate > 0) result += Manager.TipStatus_PlusValue;
+        if (TipStatus == 2) result -= Manager.TipStatus_MiunsValue;
         if (CountType != 1)
         {
             Cmd_GetCoin(result);
@@ -752,7 +757,7 @@ public class IceGuestAction : MonoBehaviour
                 IceGuestAction_UI_Coin Script0 = Obj0.GetComponent<IceGuestAction_UI_Coin>();
                 Script0.SpecialCoin = true;
                 Script0.SPCoinType = 1;
-                Script0.CoinValue = 0;
+                Script0.CoinValue = HideCoin;
                 break;
             case 1:
                 // The medal payout is at least 1 even when no medals were hidden.
@@ -789,6 +794,7 @@ public class IceGuestAction : MonoBehaviour
                 IceGuestAction_UI_Coin Script3 = Obj3.GetComponent<IceGuestAction_UI_Coin>();
                 Script3.Type = 0;
                 Script3.SpecialCoin = true;
+                Script3.SPCoinType = 1;
                 // Selection 3 pays three times the hidden coins. If no coins were hidden, it pays
                 // 0.
                 Script3.CoinValue = HideCoin * 3;

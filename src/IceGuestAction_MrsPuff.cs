@@ -39,9 +39,7 @@ public class IceGuestAction_MrsPuff : MonoBehaviour
                             {
                                 // Phase 0 guests are still walking in and are left alone.
                                 if(item1 != CurrectAction && item1.GuestPhase >= 1){
-                                    // Assumes every guest in the lines also carries a GuestAction
-                                    // component.
-                                    item1.GetComponent<GuestAction>().GuestPhase=2;
+                                    item1.GuestPhase=2;
                                 }
                             }
                         }

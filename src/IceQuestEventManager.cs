@@ -75,17 +75,17 @@ public class IceQuestEventManager : MonoBehaviour
             SpeedRate -= 0.5f;
         }
         // Without a load bar manager, the level starts at once. Otherwise it waits until loading
-        // finishes; QuestStart is set only while it is false.
+        // finishes; QuestStart is set only while it is false, and never again once the day has ended.
         if (LoadBar_Manager.Instance != null)
         {
-            if (!LoadBar_Manager.Instance.NowLoading && !QuestStart)
+            if (!LoadBar_Manager.Instance.NowLoading && !QuestStart && !QuestFinish)
             {
                 QuestStart = true;
             }
         }
         else
         {
-            QuestStart = true;
+            QuestStart = !QuestFinish;
         }
 
         if(QuestStart)
@@ -94,10 +94,9 @@ public class IceQuestEventManager : MonoBehaviour
             QuestTimer += TimeRate * SpeedRate * Time.deltaTime;
             if(QuestTimer >= QuestTime)
             {
-                // Stops the timer once it reaches QuestTime, and the finished state is not
-                // latched. If loading is not in progress, the check above sets QuestStart again on
-                // the next frame and the timer keeps running.
+                // Stops the timer once it reaches QuestTime; QuestFinish latches the end of the day.
                 QuestStart = false;
+                QuestFinish = true;
             }
         }
         Cmd_TimeEventConfirm();
