@@ -44,6 +44,17 @@ public class EventUnit_InventoryChange_SeaGod : MonoBehaviour
             }
         }
 
+        // An idle counter takes the kind the out event names: the inventory whose ID holds the event's activer
+        // (as ShelvesManager matches them); the event is consumed.
+        if (NowStatus == 0 && OutEvent.PremiseEvent.Active == OutEvent.PremiseEventStatus)
+        {
+            OutEvent.PremiseEvent.Active = !OutEvent.PremiseEventStatus;
+            for (int i = 0; i < EditInventory.Count; i++)
+            {
+                if (EditInventory[i].InventoryID.Contains(OutEvent.PremiseEvent.EventActiver)) { NowStatus = i + 1; }
+            }
+        }
+
         // The saved status detects changes so reconfiguration runs once per switch.
         if (NowStatus_Save != NowStatus)
         {

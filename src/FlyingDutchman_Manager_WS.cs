@@ -690,7 +690,8 @@ public class FlyingDutchman_Manager_WS : FlyingDutchman_Manager
             NeedLeaveGuestCount = NowGuestCount;
         }
 
-        if(NeedLeaveGuest != null)
+        // A guest already leaving (phase 2) is not marked.
+        if(NeedLeaveGuest != null && NeedLeaveGuest.GuestPhase != 2)
         {
             LeaveGuestUnitAnimator.Play("影响动画_等待");
             LeaveGuestUnit.transform.position = NeedLeaveGuest.transform.position;

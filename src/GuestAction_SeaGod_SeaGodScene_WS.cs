@@ -107,7 +107,7 @@ public class GuestAction_SeaGod_SeaGodScene_WS : MonoBehaviour
                 CurrectAction.Manager.GuestLineList[CurrectAction.StayPoint].GuestList[0].MoveSpeedRate *= 2;
                 CurrectAction.Manager.GuestLineList[CurrectAction.StayPoint].GuestList[0].GuestPhase = 2;
 
-                CurrectAction.Manager.GuestLineList[CurrectAction.StayPoint].GuestList[0].SpecialAnimator.Play("弹跳");
+                CurrectAction.Manager.GuestLineList[CurrectAction.StayPoint].GuestList[0].SpecialAnimator.Play("通用动画_弹跳");
 
             }
         }

@@ -71,6 +71,8 @@ public class GuestAction_SeaGod_V2 : MonoBehaviour
     [Tooltip("海神的技能触发计时器")]
     public float SeaGodEffectTimer_Skill = 0.0f;
     public bool AniFinish = false;
+    [Tooltip("海神的Spine元件")]
+    public Spine.Unity.SkeletonGraphic CurrectSpine;
 
     // 海神一号技能==============================
     [Header("一号技能相关——————————————————————————————————————————")]
@@ -150,6 +152,11 @@ public class GuestAction_SeaGod_V2 : MonoBehaviour
     {
         SeaGodPhase= 0;
         BurgetInHand.SetActive(false);
+        // Only the cast (phase 3) plays once; its end sets AniFinish, which lets phase 4 pick the next skill.
+        CurrectSpine.AnimationState.Complete += delegate (Spine.TrackEntry a)
+        {
+            if (!a.Loop) { AniFinish = true; }
+        };
     }
 
     private void Update()
@@ -215,6 +222,7 @@ public class GuestAction_SeaGod_V2 : MonoBehaviour
                     // A new skill is rolled on every entry to phase 1, so each cast may differ
                     // from the one before.
                     NowSelectSkill = Cmd_SkillSelect();// 0是一号技能 1是二号 2是三号 3是四号
+                    CurrectSpine.AnimationState.SetAnimation(0, NowSelectSkill == 0 ? "待机" : "待机2", true);
                     switch (NowSelectSkill)
                     {
                         // 0是一号技能 1是二号 2是三号 3是四号
@@ -292,6 +300,7 @@ public class GuestAction_SeaGod_V2 : MonoBehaviour
             case 3:
                 {
                     //  -----------------------对应技能发动阶段
+                    CurrectSpine.AnimationState.SetAnimation(0, NowSelectSkill == 1 ? "海王预告技能" : "海王预告技能2", false);
                     switch (NowSelectSkill)
                     {
                         // 0是一号技能 1是二号 2是三号 3是四号
@@ -340,8 +349,7 @@ public class GuestAction_SeaGod_V2 : MonoBehaviour
                                 }
                                 else
                                 {
-                                    // AniFinish is set by code outside this class. Until it is
-                                    // set, the sea god stays in phase 4.
+                                    // AniFinish is set when the cast animation ends (Start).
                                     if (AniFinish)
                                     {
                                         AniFinish = false;
@@ -831,7 +839,7 @@ public class GuestAction_SeaGod_V2 : MonoBehaviour
         foreach (SandyItem_Icon I in SandyItemManager.Instance.IconList)
         {
             // 在每个图标上生成闪电
-            GameObject IU = GameObject.Instantiate(Thunder_Prefab, AnimationRangeInfo.Animation_Grid.transform);
+            GameObject IU = GameObject.Instantiate(ItemThunder_Prefab, AnimationRangeInfo.Animation_Grid.transform);
             IU.transform.position = I.transform.position;
         }
 

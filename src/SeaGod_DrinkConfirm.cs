@@ -35,6 +35,7 @@ public class SeaGod_DrinkConfirm : MonoBehaviour
 			if (CurrectLvUpInfo == null)
 			{
 				Debug.LogWarning("未找到升级项" + CurrectLvUpInfoID);
+				return;
 			}
 			// Floored at 0 so a delay larger than the upgrade level behaves like level 0.
 			TrueLv = CurrectLvUpInfo.NowLv - LvUpDelay;

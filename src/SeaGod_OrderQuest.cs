@@ -9,6 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class SeaGod_OrderQuest : MonoBehaviour
 {
+	[Serializable]
 	public class OrderQuest
 	{
 		[Tooltip("订单类型")]
