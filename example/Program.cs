@@ -37,6 +37,17 @@ static class Program
             int stars = (icon.Star_1.activeSelf ? 1 : 0) + (icon.Star_2.activeSelf ? 1 : 0) + (icon.Star_3.activeSelf ? 1 : 0);
             Console.WriteLine($"level {icon.QuestShow.text,3}: {new string('*', stars),-3} {(icon.AbleSelect ? "open" : "locked")}");
         }
+
+        // The player picks the newest open level, reads its card and starts it.
+        QuestData_IconCreator creator = QuestData_IconCreator.Instance;
+        QuestData_Icon pick = null;
+        foreach (QuestData_Icon icon in creator.QuestIcon_Grid.GetComponentsInChildren<QuestData_Icon>()) if (icon.AbleSelect) pick = icon;
+        pick.Cmd_ButtonDown_SelectQuest();
+        Console.WriteLine($"level {pick.QuestShow.text} card: stars at {creator.Score_1.text}/{creator.Score_2.text}/{creator.Score_3.text} coins, "
+            + $"time {string.Concat(creator.QuestTimeImages.ConvertAll(i => i.sprite.name)).Insert(2, ":")}");
+        creator.Cmd_ButtonDown_ChangeScene();
+        Engine.Frame(0.05f);
+        Console.WriteLine($"[{SceneManager.GetActiveScene().name}] the level's scene is loaded");
     }
 
     static Text Text(string name) => GameObject.Find(name).GetComponent<Text>();
@@ -103,6 +114,18 @@ static class Program
         creator.ScrollUnit = Add<ScrollRect>("滚动");
         creator.ChangeSceneUnit = Add<GC_ChangeScene>("场景切换");
         creator.QuestInfoPanel = Obj("关卡详情");
+        creator.Score_1 = Add<Text>("一星分数");
+        creator.Score_2 = Add<Text>("二星分数");
+        creator.Score_3 = Add<Text>("三星分数");
+        creator.Star_1 = Obj("一星");
+        creator.Star_2 = Obj("二星");
+        creator.Star_3 = Obj("三星");
+        creator.WordSprites = new List<Sprite>();
+        for (int i = 0; i < 10; i++) creator.WordSprites.Add(new Sprite { name = i.ToString() });
+        creator.QuestTimeImages = new List<Image>();
+        creator.QuestCountImages = new List<Image>();
+        for (int i = 0; i < 4; i++) creator.QuestTimeImages.Add(Add<Image>("时间" + i));
+        for (int i = 0; i < 3; i++) creator.QuestCountImages.Add(Add<Image>("关卡号" + i));
         go.SetActive(true);
     }
 
