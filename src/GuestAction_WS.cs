@@ -838,7 +838,7 @@ public class GuestAction_WS : GuestAction
                         Manager.SPTypeList.Remove(CurrectGuestInfo.GuestType);
                         return;
                     }
-                    if (RogueMode_Manager.Instance.LayerStatus != 0)
+                    if (RogueMode_Manager.Instance != null && RogueMode_Manager.Instance.LayerStatus != 0)
                     {
                         Manager.SPTypeList.Remove(CurrectGuestInfo.GuestType);
                         return;
@@ -1554,8 +1554,7 @@ public class GuestAction_WS : GuestAction
                 Cmd_CoinDrop_Confirm((int)TotalValue, 0);
                 Cmd_CoinDrop_Confirm(TotalComboCoin, 0);
                 GuestPhase = 9;
-                Timer = 0f;
-                KeepTime = 3f;
+                KeepTime = Timer = GetComponent<GuestAction_BarnacleBoy_WS>().EatingTime;
                 break;
             case 12:
                 Cmd_CoinDrop_Confirm((int)TotalValue, 0);
@@ -1602,7 +1601,7 @@ public class GuestAction_WS : GuestAction
             case 23:
                 Cmd_CoinDrop_Confirm((int)TotalValue, 0);
                 Cmd_CoinDrop_Confirm(TotalComboCoin, 0);
-                if (GetComponent<GuestAction_Gold_WS>().Active)
+                if (GetComponent<GuestAction_Gold_WS>().Active && !GetComponent<GuestAction_Gold_WS>().BBQCoverEvent.PremiseEvent.Active)
                 {
                     Timer = 0f;
                     KeepTime = 15f;
@@ -1631,6 +1630,8 @@ public class GuestAction_WS : GuestAction
                 break;
 
         }
+        Cmd_CoinDrop_Confirm(TotalCoinCount, -1);
+        TotalCoinCount = 0;
     }
     [Tooltip("章鱼哥和威廉对骂时增加的耐心损耗")]
     private float KillerValue;
@@ -1793,9 +1794,9 @@ public class GuestAction_WS : GuestAction
                 Diamond.transform.GetComponent<RectTransform>().anchoredPosition = DiamondDropPosition;
                 GuestAction_UI_Coin D = Diamond.GetComponent<GuestAction_UI_Coin>();
                 D.CoinValue = Value;
-                // In play mode 3 a diamond is worth a fixed 5 of type 3, whatever the value passed
-                // in.
-                if (QuestData_Calculator.Instance.PlayMode == 3)
+                // In the tip mode (the workshop's mode 1) a diamond is worth a fixed 5 of type 3,
+                // whatever the value passed in.
+                if (WorkShop_Manager.Instance.NowSelectMode == 1)
                 {
                     D.CoinValue = 5;
                     D.Type = 3;

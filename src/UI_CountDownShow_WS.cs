@@ -76,9 +76,8 @@ public class UI_CountDownShow_WS : MonoBehaviour
             TimeImage[2].sprite = NumberSprites[Second_Last];
             TimeImage[3].sprite = NumberSprites[Second_First];
 
-            // This tests the leftover seconds, so it is true at exact minute marks as well as at
-            // the end.
-            if (TargetTime <= 0)
+            // Tests the whole time left, not the leftover seconds, so minute marks keep the clock.
+            if ((int)(QuestManager.QuestTime - QuestManager.QuestTimer) <= 0)
             {
                 TimeUnit.SetActive(false);
                 CloseUnit.SetActive(true);
@@ -125,9 +124,8 @@ public class UI_CountDownShow_WS : MonoBehaviour
                 TimeImage[3].sprite = NumberSprites[Second_First];
             }
 
-            // When TargetTime is zero or negative it was never split, so this marks the real end
-            // of time.
-            if (TargetTime <= 0)
+            // Tests the whole time left, so only the real end of time shows the closed sign.
+            if ((int)(QuestManager.QuestTime - QuestManager.QuestTimer) <= 0)
             {
                 TimeUnit.SetActive(false);
                 CloseUnit.SetActive(true);

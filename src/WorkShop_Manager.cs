@@ -172,6 +172,7 @@ public class WorkShop_Manager : MonoBehaviour
         if (Instance == null)
         {
             Instance = this;
+            DontDestroyOnLoad(gameObject);//管理器跨场景保留
             NowSelectMode = -1;
             NowSelectMap = -1;
             NowSelectLvUpType = -1;
@@ -440,11 +441,6 @@ public class WorkShop_Manager : MonoBehaviour
             WorkshopQuestData.StarScore_2 = 200;
             WorkshopQuestData.StarScore_3 = 300;
         }
-
-        //星光评分信息
-        WorkshopQuestData.StarScore_1 = NowValue_Score_Lv1;
-        WorkshopQuestData.StarScore_2 = NowValue_Score_Lv2;
-        WorkshopQuestData.StarScore_3 = NowValue_Score_Lv3;
 
         WorkshopQuestData.LikeValue = NowValue_Score_Like;
         WorkshopQuestData.TipValue = NowValue_Score_Tip;
@@ -827,8 +823,7 @@ public class WorkShop_Manager : MonoBehaviour
         {
             foreach (var i in CheckList)
             {
-                // Both this pool and the previous one are checked against food type 1.
-                if (int.TryParse(i, out Int_Cache) && Cmd_SearchCurrectFoodInfo(Int_Cache, 1) == true)
+                if (int.TryParse(i, out Int_Cache) && Cmd_SearchCurrectFoodInfo(Int_Cache, 2) == true)
                 {
                     if (!Food_3.Contains(Int_Cache))
                     {
@@ -854,8 +849,8 @@ public class WorkShop_Manager : MonoBehaviour
             int Index = 0;
             foreach (var i in CheckList)
             {
-                // Index is never incremented, so all three IDs are checked against food type 0.
-                if (int.TryParse(i, out Int_Cache) && Cmd_SearchCurrectFoodInfo(Int_Cache, Index) == true)
+                // Each meal ID is checked against its own slot's food type (0 burger, 1 drink, 2 fried).
+                if (int.TryParse(i, out Int_Cache) && Cmd_SearchCurrectFoodInfo(Int_Cache, Index++) == true)
                 {
                     FinalFoodList.Add(Int_Cache);
                 }
@@ -1012,7 +1007,9 @@ public class WorkShop_Manager : MonoBehaviour
         QuestData_Calculator.Instance.AbleGuestList = SelectGuestList;
 
         //输出关卡信息
-        Cmd_OutputQuestStatus();
+        // Enters only with the core settings made, and with the level data built from them.
+        if (!Cmd_OutputQuestStatus()) { return; }
+        Cmd_CombieStatus();
 
         //场景转换传理——传理升级项
         switch (NowSelectLvUpType)

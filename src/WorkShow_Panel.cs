@@ -848,6 +848,7 @@ public class WorkShow_Panel : MonoBehaviour
         // Pads the kitchen tool block with empty cells up to the next row of three, so the
         // ingredients start on their own row. With 5 tools this adds 1 cell.
         int FillGirdCount = 3 - index % 3;
+        if (FillGirdCount == 3) { FillGirdCount = 0; }
         for (int i = 0; i < FillGirdCount; i++)
         {
             index += 1;
