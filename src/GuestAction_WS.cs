@@ -1184,6 +1184,7 @@ public class GuestAction_WS : GuestAction
         }
         if (!Completed && Drink_Change)
         {
+            Drink_Change = false;
             MealEffectInfo_Manager.Instance.Cmd_ChangeOrderToDrink(this);
         }
         if (Completed)

@@ -1017,6 +1017,7 @@ public class WorkShop_Manager : MonoBehaviour
             //固定升级：对全部信息进行编辑
             case 0:
                 Cmd_SetLvUpInfoData_Instance();
+                NowSelectBurgerSource_WS = Resources.LoadAll<Sprite>("InventoryIcon/汉堡_操作台/" + MealIDList[0]);//编辑器选取的汉堡图像
                 break;
 
             //随机升级：重组套餐影响后，通过上下菜的触发来启动

@@ -258,8 +258,11 @@ public class WorkshopTests : HostTest
         Slide(0, 0.5f, 0);
         LvUpButton(2).Cmd_ButtonDonw_Select();
         M.AllLvUpInfo[0].NowLv = 2; // left from an earlier level
+        Sprite bun = new Sprite();
+        Resources.Register("InventoryIcon/汉堡_操作台/0", bun);
         P.Cmd_CombieValueData();
         M.Cmd_EnterGameConfirm();
+        Assert.Contains(bun, M.NowSelectBurgerSource_WS); // the picked burger's art, not only a loaded code's
         Assert.Equal(120, Q.SelectQuestData.QuestTime);
         Assert.True(Q.SelectQuestData.BeachMode);
         Assert.Same(M.SelectGuestList, Q.AbleGuestList);
@@ -531,6 +534,23 @@ public class WorkshopTests : HostTest
         Assert.Equal(2, Combo.NowCombeCount);
         GuestAction_UI_Coin tip = Assert.Single(Coins.Skip(before));
         Assert.Equal((3, 1), (tip.Type, tip.CoinValue));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SummerDrinkSwapsOneLineForADrinkOnceNotAtEveryLaterServe()
+    {
+        WsLevel();
+        Open();
+        Obj("Meals").AddComponent<MealEffectInfo_Manager>().DrinkOrder = new OrderInfo { OrderType = "饮料" };
+        MealEffectInfo_Manager.Instance.enabled = false;
+        GuestAction_WS guest = Waiting(0);
+        OrderInfo burger = guest.GuestOrder.Info[0];
+        guest.GuestOrder.Info.AddRange(new[] { OrderInfo.Cmd_Copy(burger), OrderInfo.Cmd_Copy(burger), OrderInfo.Cmd_Copy(burger) });
+        guest.Drink_Change = true;
+        guest.Cmd_CompareOrderInventory(Station());
+        guest.Cmd_CompareOrderInventory(Station());
+        Assert.Equal(new[] { "汉堡", "饮料" }, guest.GuestOrder.Info.Select(o => o.OrderType).OrderBy(t => t));
         Assert.Empty(Engine.Errors);
     }
 
