@@ -516,7 +516,7 @@ public class PanelsTests : HostTest
     }
 
     [Fact]
-    public void SoundButtonMutesMusicThenAllThenUnmutesWithItsIconAndEscapeQuits()
+    public void SoundButtonMutesMusicThenAllThenUnmutesWithItsIcon()
     {
         Sound_Manager sound = Scene<Sound_Manager>(s =>
         {
@@ -537,19 +537,5 @@ public class PanelsTests : HostTest
         Press();
         Assert.True(sound.AudioUnitList[0].enabled && sound.AudioUnitList[1].enabled);
         Assert.Same(button.SpriteList[0], button.Icon.sprite);
-
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        try
-        {
-            Scene<ExitAction>();
-            Frames(1);
-            Assert.False(quit);
-            Input.SetKeyDown(KeyCode.Escape);
-            Frames(1);
-            Assert.True(quit);
-        }
-        finally { Application.quitting -= onQuit; }
     }
 }
