@@ -241,6 +241,29 @@ public class SeaGodTests : HostTest
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void SceneSeaGodWithTheThunderSkillStrikesTheGuestsHeMarkedThenLeaves()
+    {
+        GuestAction seaGod = SceneSeaGod(out GuestAction_SeaGod_SeaGodScene god);
+        god.Thunder_Prefab = Engine.Prefab("雷");
+        GuestAction[] guests = { Guest(0, line: 1, orders: Line()), Guest(0, line: 2, orders: Line()) };
+        guests[1].transform.position = new Vector3(100, 0, 0);
+        Frames(1);
+        (god.SkillType, god.AttackGuestCount) = (2, 1);
+        Frames(1);
+        GuestAction hit = god.HitGuest.Single(), spared = guests.Single(g => g != hit);
+        Assert.True(hit.GetComponentInChildren<GuestAction_MarkUnit>().MarkIconList[1].MarkUnit.activeSelf);
+        seaGod.Timer = seaGod.KeepTime;
+        Frames(2); // out of patience: 808 strikes (809); the cast plays once and he leaves
+        Assert.Equal(2, hit.GuestPhase);
+        Assert.Equal(1, spared.GuestPhase);
+        Transform bolt = Effects.transform.Cast<Transform>().Single(t => t.name.StartsWith("雷"));
+        Assert.Equal(hit.transform.position.y + 150, bolt.position.y);
+        Assert.Equal("海王预告技能2", Anim(god));
+        Assert.Equal(2, seaGod.GuestPhase);
+        Assert.Empty(Engine.Errors);
+    }
+
     // --- jobs 3 and 4: the boss and his quest
 
     GuestAction_SeaGod_V2 Boss;
@@ -485,6 +508,35 @@ public class SeaGodTests : HostTest
     }
 
     [Fact]
+    public void TrayRestockPressesTheTraysSequenceAtTheLevelsSpeedWhileTheTrayHasRoom()
+    {
+        Level();
+        EventUnit_Inventory tray = Stock("托盘", 2, 1, run: true);
+        EventUnit_Transport_Out outlet = Add<EventUnit_Transport_Out>();
+        outlet.enabled = false;
+        (outlet.AbleUse, outlet.ActiveCount, outlet.SerializationCount) = (true, 1, new List<int> { 0 });
+        EventUnit_SerializationAction seq = Add<EventUnit_SerializationAction>();
+        seq.enabled = false;
+        seq.ActiveButtons = new List<EventUnit_Transport_Out> { outlet };
+        LvUp_AutoAdd_SeaGod add = Upgraded<LvUp_AutoAdd_SeaGod>(2, a =>
+        {
+            (a.LvUpDelay, a.HoldSpeed_Base, a.HoldSpeed_PlusPerLv, a.HoldTime) = (1, 1, 1, 1);
+            a.CompareInventory_In_ID = new List<string> { "托盘" };
+            a.CompareInventory_Out_ID = new List<string>();
+            a.CompareItemID_In = "托盘";
+            a.CurrectSerialization = seq;
+        });
+        Frames(9); // a cycle takes 1 / (1 + 1 * (2 - 1)) = 0.5 s
+        Assert.Equal(0, outlet.LeftCount);
+        Frames(2);
+        Assert.Equal(1, outlet.LeftCount);
+        (outlet.LeftCount, tray.ItemList[0].Count) = (0, 2);
+        Frames(20);
+        Assert.Equal(0, outlet.LeftCount); // the tray is full
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void HoldingOnTheGrillSpeedsItUpWhileItCooksAndTheShelfUpgradeGrowsTheShelves()
     {
         Level();
@@ -593,6 +645,19 @@ public class SeaGodTests : HostTest
         Assert.Equal(0, fd.DutchmanStatus);
         Assert.False(fd.Skill01_Event.PremiseEvent.Active);
         Assert.Contains("\"BeenTeach\": true", Saved);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void WorkshopDutchmanOnMap2StrikesFirstAfterTwoSecondsWhateverHisStartDelay_WS()
+    {
+        FlyingDutchman_Manager fd = Dutchman(2, ws: true);
+        fd.WaitingTime_Start = 10;
+        WorkShop_Manager.Instance.NowSelectMap = 2;
+        Guest(0, line: 1, orders: Line("沙拉"));
+        Lights(0, 4);
+        RunUntil(() => fd.DutchmanStatus == 2, 2.5f);
+        Assert.Equal(2, fd.DutchmanStatus);
         Assert.Empty(Engine.Errors);
     }
 

@@ -509,6 +509,106 @@ public class UpgradesTests : HostTest
         Assert.Empty(Engine.Errors);
     }
 
+    // A waiting guest at the front (its own scripts asleep, the order event loaded as its Start does) and a finished salad.
+    GuestAction Waiting(PlayerDataManager pdm, params string[] orders)
+    {
+        GuestAction g = Held<GuestAction>();
+        (g.Manager, g.GuestPhase, g.TopLineActive) = (pdm, 1, true);
+        g.CurrectGuestInfo = new GuestInfo();
+        g.GuestOrder.Info = new List<OrderInfo>(Array.ConvertAll(orders, o => new OrderInfo
+        {
+            OrderType = o, OrderList = new List<Data_Trans> { new Data_Trans { ID = "菜", MaxCount = 1 } }
+        }));
+        g.TakeOrderEvent = new PremiseEventInfo { PremiseEventID = "顾客获得餐品" };
+        g.TakeOrderEvent.Cmd_LoadEvent();
+        return g;
+    }
+
+    EventUnit_Inventory Dish(string id, int count, Transform parent = null)
+    {
+        EventUnit_Inventory d = Held<EventUnit_Inventory>();
+        d.transform.SetParent(parent ?? d.transform.parent, false);
+        d.InventoryID = id;
+        d.ItemList = new List<Data_Trans> { new Data_Trans { ID = "菜", Count = count, MaxCount = 1,
+            Inventory_In = new List<StoreData>(), Inventory_Out = new List<OutboundData>() } };
+        return d;
+    }
+
+    [Fact]
+    public void HourglassServesTheGuestFromAStationAndSelfServiceFromTheShelfWhileItsEventIsOn()
+    {
+        Globals(Up("沙漏", 2));
+        Add<GlobalInventory>();
+        PlayerDataManager pdm = Asleep<PlayerDataManager>();
+        pdm.Manager = Asleep<QuestEventManager>();
+        GuestAction guest = Waiting(pdm, "沙拉", "沙拉", "汉堡");
+        EventUnit_Inventory station = Dish("沙拉_货架", 1);
+        GlobalInventory.Instance.InventoryList.AddRange(new[] { Dish("汉堡_操作台", 0), station });
+        ShelvesManager shelf = Obj("汉堡_货架").AddComponent<ShelvesManager>();
+        shelf.enabled = false;
+        shelf.ShelveList = new List<ShelveData> { new ShelveData { ItemID = "沙拉", Icon_Grid = Obj("Grid", shelf.transform) } };
+        Dish("沙拉_托盘", 1, shelf.ShelveList[0].Icon_Grid.transform);
+        LvUp_SandToClickTarget off = Unit<LvUp_SandToClickTarget>(u => (u.CurrectLvUpInfoID, u.LvUpDelay) = ("沙漏", 2));
+        LvUp_SandToClickTarget on = Unit<LvUp_SandToClickTarget>("沙漏", u => { });
+        Unit<LvUp_AutoTake>(u => u.CurrectAction = guest);
+        Add<GraphicRaycaster>();
+        Frames(1);
+        Assert.Equal((false, true), (off.Active, on.Active));
+
+        // A click finds what is under the pointer by the canvas raycast, which hits nothing here.
+        Input.SetMouseButton(0, true);
+        Frames(2);
+        Input.SetMouseButton(0, false);
+        Assert.Equal(3, guest.GuestOrder.Info.Count);
+        on.Cmd_SandOrderToClickGuest(guest, 0); // what a click on the guest does
+        Assert.True(station == null); // the empty burger station is passed over
+        Assert.Equal(new[] { "沙拉", "汉堡" }, guest.GuestOrder.Info.ConvertAll(i => i.OrderType));
+
+        Frames(20);
+        Assert.Equal(2, guest.GuestOrder.Info.Count);
+        Events.Cmd_ReturnCurrectEvent("自助取餐").Active = true;
+        Frames(11);
+        Assert.Equal(new[] { "汉堡" }, guest.GuestOrder.Info.ConvertAll(i => i.OrderType));
+        Assert.Equal(0, shelf.ShelveList[0].Icon_Grid.transform.childCount);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Theory, InlineData(0), InlineData(3)]
+    public void ClawMachineTakesAWaitingGuestOnceAndALossPaysHimTheLevelsCoins(int nowLv)
+    {
+        Globals(Up("娃娃机", nowLv));
+        bool up = nowLv == 3;
+        Add<GlobalInventory>();
+        PlayerDataManager pdm = Asleep<PlayerDataManager>();
+        GameObject grid = CoinGrid(pdm);
+        GuestAction guest = Waiting(pdm, "沙拉");
+        (guest.TopLineActive, guest.StayPoint) = (false, 1);
+        pdm.GuestList.Add(guest.gameObject);
+        GameObject machine = Obj("Machine");
+        LvUp_Catcher claw = Unit<LvUp_Catcher>("娃娃机", u =>
+        {
+            (u.Catcher_Unit, u.ChargeTime, u.AnswerRange) = (machine, 1, new Vector2(0, 1));
+            u.AnimationPlayer = machine.AddComponent<Animator>();
+        });
+        Frames(19);
+        Assert.Equal(up, machine.activeSelf);
+        Assert.Equal(1, guest.GuestPhase);
+        Frames(2);
+        Assert.Equal(up ? -1000 : 1, guest.GuestPhase); // he walks over to it
+        if (!up) return;
+        guest.GuestPhase = -1002; // and is there
+        Frames(11);
+        Assert.True(claw.AnimationPlayer.GetCurrentAnimatorStateInfo(0).IsName("失败"));
+        claw.AnimationPlayer.Play("待机"); // the machine's animation ends
+        Frames(2);
+        Assert.Equal(-1004, guest.GuestPhase);
+        Assert.Equal(2, grid.transform.childCount); // 10 per level above 1: two 10s
+        guest.GuestPhase = 1;
+        Frames(40);
+        Assert.Equal(1, guest.GuestPhase); // a guest plays once
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void MissingUpgradeCountsAsLevelZeroAndWorkshopTipsLandAtTheCoinPoint()
     {
