@@ -161,8 +161,9 @@ public class UI_IconRangeShow_WebGrid : UI_IconRangeShow
         }
         else
         {
-            GridSize_X = Mathf.Abs(EndPoint.GetComponent<RectTransform>().anchoredPosition.x - StartPoint.GetComponent<RectTransform>().anchoredPosition.x) / width;
-            GridSize_Y = Mathf.Abs(StartPoint.GetComponent<RectTransform>().anchoredPosition.y - EndPoint.GetComponent<RectTransform>().anchoredPosition.y) / Count_Change;
+            // Placed with slots along x and lines along y, so the divisors swap.
+            GridSize_X = Mathf.Abs(EndPoint.GetComponent<RectTransform>().anchoredPosition.x - StartPoint.GetComponent<RectTransform>().anchoredPosition.x) / Count_Change;
+            GridSize_Y = Mathf.Abs(StartPoint.GetComponent<RectTransform>().anchoredPosition.y - EndPoint.GetComponent<RectTransform>().anchoredPosition.y) / width;
 
         }
         GridSize = new Vector2(GridSize_X, GridSize_Y);

@@ -3,6 +3,7 @@
 // managers that live across scenes first, then the level's own objects); the tests only add what their job uses.
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -202,10 +203,10 @@ public class RestaurantTests : HostTest
         return serve;
     }
 
-    // A drag from the object to the target, as the event system sends it to the object's handlers.
-    protected static void Drag(GameObject from, GameObject to)
+    // A drag from the object to the target (at a screen point), as the event system sends it to the object's handlers.
+    protected static void Drag(GameObject from, GameObject to, Vector2 at = default)
     {
-        PointerEventData e = new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { gameObject = to } };
+        PointerEventData e = new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { gameObject = to }, position = at };
         Input.SetMouseButton(0, true);
         ExecuteEvents.Execute<IBeginDragHandler>(from, e, (h, d) => h.OnBeginDrag((PointerEventData)d));
         ExecuteEvents.Execute<IDragHandler>(from, e, (h, d) => h.OnDrag((PointerEventData)d));
@@ -506,6 +507,209 @@ public class RestaurantTests : HostTest
         Assert.Equal("肉饼_熟", meat.ID);
         Engine.Run(2.1f);
         Assert.Equal("肉饼_焦", meat.ID);
+        Assert.Empty(Engine.Errors);
+    }
+
+    // A station's own control of the given type: each firing raises "放面包", which stores one bun (up to 5).
+    protected static EventUnit_Transport_Out Control(EventUnit_Inventory inv, int type)
+    {
+        inv.ItemList[0].MaxCount = 5;
+        inv.ItemList[0].Inventory_In.Add(new StoreData { StoreEventID = "放面包", GetCount = 1, MaxEvent = new List<EffectEvent>() });
+        inv.gameObject.AddComponent<Image>();
+        EventUnit_Transport_Out c = inv.gameObject.AddComponent<EventUnit_Transport_Out>();
+        c.ButtonType = type;
+        c.ActiveCount = 1;
+        c.CurrectInventory = inv;
+        c.PremiseEventInfoList = new List<PremiseEventInfo>();
+        c.ActiveEventList = new List<ActiveEventInfo> { new ActiveEventInfo { ActiveEventID = "放面包", ActiveEventStatus = true } };
+        return c;
+    }
+
+    static void Press(EventUnit_Transport_Out c, int frames)
+    {
+        c.OnPointerDown(null);
+        Frames(frames);
+        c.OnPointerUp(null);
+        Frames(2);
+    }
+
+    [Fact]
+    public void ClickStocksTheStationOnlyWhenItsPremiseHoldsAndTheClickIsQuick()
+    {
+        Level();
+        EventUnit_Inventory bread = Station("面包槽", 0);
+        EventUnit_Transport_Out click = Control(bread, 0);
+        click.PremiseEventInfoList.Add(new PremiseEventInfo { PremiseEventID = "开店", PremiseEventStatus = true });
+        Open();
+        click.OnPointerEnter(null);
+        Press(click, 2); // the shop is not open yet
+        Assert.Equal(0, bread.ItemList[0].Count);
+        Raise("开店");
+        Frames(1);
+        Press(click, 8); // held 0.4 s: not a click
+        Assert.Equal(0, bread.ItemList[0].Count);
+        Press(click, 2);
+        Assert.Equal(1, bread.ItemList[0].Count);
+        Assert.False(EventCenter.Instance.Cmd_ReturnCurrectEvent("放面包").Active); // spent by the store
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void HoldStocksOnceWhenHeldLongEnough()
+    {
+        Level();
+        EventUnit_Inventory bread = Station("面包槽", 0);
+        EventUnit_Transport_Out hold = Control(bread, 1);
+        hold.PressTime = 0.5f;
+        Open();
+        hold.OnPointerEnter(null);
+        Press(hold, 6); // let go at 0.3 s
+        Assert.Equal(0, bread.ItemList[0].Count);
+        hold.OnPointerDown(null);
+        Frames(20); // held on for 1 s
+        Assert.Equal(1, bread.ItemList[0].Count);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ShakeOverItsAreaStocksAndTheControlGoesBack()
+    {
+        Level();
+        EventUnit_Inventory bread = Station("面包槽", 0);
+        EventUnit_Transport_Out shake = Control(bread, 3);
+        shake.ShakeTime = 0.3f;
+        shake.AreaID = "摇晃区";
+        bread.GetComponent<RectTransform>().anchoredPosition = new Vector2(30, 40);
+        GameObject area = Obj("摇晃区", Canvas.transform);
+        area.AddComponent<ButtonTarget>().TargetID = "摇晃区_1";
+        Open();
+        PointerEventData over = new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { gameObject = area }, position = new Vector2(200, 0) };
+        PointerEventData off = new PointerEventData(null) { pointerCurrentRaycast = new RaycastResult { gameObject = Canvas }, position = new Vector2(-200, 0) };
+        Input.SetMouseButton(0, true);
+        shake.OnBeginDrag(over);
+        for (int i = 0; i < 10; i++) { Frames(1); shake.OnDrag(off); }
+        Assert.Equal(0, bread.ItemList[0].Count);
+        for (int i = 0; i < 10; i++) { Frames(1); shake.OnDrag(over); }
+        Input.SetMouseButton(0, false);
+        shake.OnEndDrag(over);
+        Frames(2);
+        Assert.Equal(1, bread.ItemList[0].Count);
+        Assert.Equal(new Vector2(30, 40), bread.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PullingTheLeverRightRefillsTheStationOverTheChargeTime()
+    {
+        Level();
+        EventUnit_Inventory bread = Station("面包槽", 2);
+        EventUnit_Transport_Out refill = Control(bread, 0);
+        EventUnit_ChargeBar bar = Add<EventUnit_ChargeBar>("补货拉杆", Canvas.transform);
+        bar.BarMoveRangeUnit = new List<Transform> { Point("拉杆起点", 0, 0).transform, Point("拉杆终点", 100, 0).transform };
+        bar.BarImageUnit = Point("拉栓", 0, 0);
+        bar.BarTouchUnit = Point("拉栓触点", 0, 0);
+        bar.ActiveDis = 50;
+        bar.BasePullSpeed = 200;
+        bar.MaxPullSpeed = 1000;
+        bar.PullSpeedUpRate = 1000;
+        bar.BaseChargeSpeed = 100;
+        bar.ChargeSpeedRate = 1;
+        bar.ChargeTime = 1;
+        bar.LightUnit = bar.gameObject.AddComponent<Image>();
+        Color off = Color.white, on = new Color(1, 0, 0, 1);
+        bar.LightingColor = new List<Color> { off, on };
+        // Its list of stations is a private class of the lever: filled as the scene's serialized data would be.
+        System.Type infoType = typeof(EventUnit_ChargeBar).GetNestedType("ChargeInfo", BindingFlags.NonPublic);
+        object info = System.Activator.CreateInstance(infoType);
+        infoType.GetField("CurrectInventory").SetValue(info, bread);
+        infoType.GetField("ItemID").SetValue(info, "面包");
+        infoType.GetField("OutEvent").SetValue(info, refill);
+        System.Collections.IList infos = (System.Collections.IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(infoType));
+        infos.Add(info);
+        typeof(EventUnit_ChargeBar).GetField("OutEvents", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bar, infos);
+        Open();
+
+        bar.OnBeginDrag(new PointerEventData(null) { position = new Vector2(0, 0) });
+        bar.OnDrag(new PointerEventData(null) { position = new Vector2(-80, 0) }); // the wrong way
+        Frames(2);
+        Assert.False(bar.Using || bar.Active);
+        bar.OnDrag(new PointerEventData(null) { position = new Vector2(80, 0) });
+        RunUntil(() => bar.Active, 2);
+        Assert.Equal(on, bar.LightUnit.color);
+        Assert.Equal(2, bread.ItemList[0].Count);
+        Engine.Run(0.3f);
+        Assert.InRange(bread.ItemList[0].Count, 3, 4); // spread over the second
+        Engine.Run(1);
+        Assert.Equal(5, bread.ItemList[0].Count);
+        Assert.False(bar.Active);
+        Assert.Equal(off, bar.LightUnit.color);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DishDroppedOnTheFeedingAreaIsThrownAwayElsewhereItStays()
+    {
+        Level();
+        GameObject area = Point("章鱼哥喂食区域", 300, 0); // 100 x 100
+        area.AddComponent<Image>();
+        GameObject counter = Obj("操作台", Canvas.transform);
+        EventUnit_Inventory station = Station();
+        station.transform.SetParent(counter.transform, false);
+        ButtonAction_Sp_CleanConfirm bin = station.gameObject.AddComponent<ButtonAction_Sp_CleanConfirm>();
+        bin.ButtonEvent = Draggable(station).ButtonEvent;
+        bin.CurrectInventory = station;
+        SeaGod_PackageConfirm package = Add<SeaGod_PackageConfirm>("包装", counter.transform);
+        GameObject box = Obj("盒子", package.transform);
+        package.InventoryStatusList = new List<SeaGod_PackageConfirm.PackageInventoryStatus> { new SeaGod_PackageConfirm.PackageInventoryStatus { Added = true, UsingInventory = station, NowPackageType = 1, PackageArts = new List<GameObject> { box } } };
+        EventUnit_Inventory shelved = Station("汉堡_货架");
+        ButtonAction_Sp_CleanConfirm shelfBin = shelved.gameObject.AddComponent<ButtonAction_Sp_CleanConfirm>();
+        shelfBin.ButtonEvent = Draggable(shelved).ButtonEvent;
+        shelfBin.PosID = -1;
+        Open();
+        Assert.True(box.activeSelf);
+
+        Drag(station.gameObject, Canvas, new Vector2(300, 100)); // beside the area
+        Drag(shelved.gameObject, Canvas, new Vector2(300, 100));
+        Assert.Equal(1, station.ItemList[0].Count);
+        Assert.True(shelved != null);
+        Drag(station.gameObject, Canvas, new Vector2(310, 20));
+        Drag(shelved.gameObject, Canvas, new Vector2(310, 20));
+        Frames(1);
+        Assert.All(station.ItemList, i => Assert.Equal(0, i.Count));
+        Assert.False(package.InventoryStatusList[0].Added);
+        Assert.False(box.activeSelf);
+        Assert.True(shelved == null);
+        Assert.False(area.GetComponent<Image>().enabled);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void StockIconsLaidOutInLinesAlongXFillTheirBoxEvenly()
+    {
+        Level();
+        EventUnit_Inventory fries = Station("薯条_操作台");
+        fries.ItemList = new List<Data_Trans> { Item("薯条", 6, 6) };
+        Canvas.AddComponent<GlobalItemMoveAnimation>().IconRangeShowList = new List<UI_IconRangeShow>();
+        Resources.Register("InventoryIcon/薯条_操作台/薯条", new Sprite { name = "薯条" });
+        GameObject cell = Engine.Prefab("拼接美术元件");
+        cell.AddComponent<Image>();
+        Resources.Register("Prefab/拼接美术元件", cell);
+        UI_IconRangeShow_WebGrid show = Add<UI_IconRangeShow_WebGrid>("薯条图标", Canvas.transform);
+        show.Inventory = fries;
+        show.StartPoint = Point("起点", 0, 0);
+        show.EndPoint = Point("终点", 90, 60);
+        show.ImageUnit_Grid = Obj("图标格", Canvas.transform);
+        show.PremiseRefreshEventInfo = new List<PremiseEventInfo>();
+        show.UnCountItem = new List<string>();
+        show.ChangeLineWay = 1; // three to a line along x, the lines along y
+        show.ChangeLineCount = 3;
+        show.CurrectAnimator = show.gameObject.AddComponent<Animator>();
+        Open();
+        List<Vector2> at = new List<Vector2>();
+        foreach (Transform icon in show.ImageUnit_Grid.transform) at.Add(icon.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(6, at.Count);
+        Assert.Contains(new Vector2(60, 30), at); // the last slot of the second line
+        Assert.All(at, p => Assert.True(p.x <= 60 && p.y <= 30));
         Assert.Empty(Engine.Errors);
     }
 }
