@@ -138,12 +138,12 @@ public class MealEffectInfo_Manager : MonoBehaviour
                 if (GameObject.Find("四号烤盘") != null)
                     GameObject.Find("四号烤盘").GetComponent<EventUnit_AutoChange>().ChangeSpeed_Meal = 2f;//烤盘加速
 
-                // Only burger counters that pass Cmd_IsBurgerConfirm lose half a price rate, e.g.
-                // 1.0 becomes 0.5.
+                // Only burger counters that pass Cmd_IsBurgerConfirm lose half a price rate, 1.0
+                // becoming 0.5; set, not subtracted, since rogue floors run this again.
                 foreach (EventUnit_Inventory Inventory in GlobalInventory.Instance.InventoryList)
                 {
                     if (Inventory.InventoryID.Contains("汉堡_操作台") && Inventory.Cmd_IsBurgerConfirm() == true)
-                        Inventory.PriceRate -= 0.5f;
+                        Inventory.PriceRate = 0.5f;
                 }
                 break;
             //上菜速度
@@ -190,11 +190,13 @@ public class MealEffectInfo_Manager : MonoBehaviour
                     if (Inventory.InventoryID.Contains("薯条_操作台"))
                     {
                         //薯条价格
-                        Inventory.PriceRate += 1f;
+                        Inventory.PriceRate = 2f;
                     }
                 }
                 break;
             case 4://炸魚排改版
+                // The fries price moves on the first run only; rogue floors run this again.
+                bool FirstRun = Instance.DeepfriedUnit == null;
                 // Both units are cached here because the real-time pass reads them every frame.
                 Instance.DeepfriedUnit = GameObject.Find("炸薯条机").GetComponent<EventUnit_AutoChange>();
                 Instance.BurgerSpeedUnit = GameObject.Find("序列化脚本_肉饼").GetComponent<Lvup_AutoChangeSpeedUp>();
@@ -220,7 +222,7 @@ public class MealEffectInfo_Manager : MonoBehaviour
                     if (Inventory.InventoryID.Contains("薯条_操作台"))
                     {
                         //薯条价格
-                        Inventory.BasePrice += ExtraPrice - 3;
+                        if (FirstRun) Inventory.BasePrice += ExtraPrice - 3;
                         Inventory.PriceRate = Rate;
                     }
                 }

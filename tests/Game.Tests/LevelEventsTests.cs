@@ -16,7 +16,7 @@ public class LevelEventsTests : HostTest
     QuestData_Calculator Calc;
     GameObject CoinGrid;
 
-    void Level(int lines = 3)
+    void Level(int lines = 3, bool rogue = false)
     {
         SingletonBase<BufferPoolManager>.GetInstance().Clear();
         Add<EventCenter>();
@@ -33,7 +33,7 @@ public class LevelEventsTests : HostTest
         {
             q.QuestTime = 999;
             On<OrderManager>(q).OrderInfoList = new List<OrderInfo> { Line("随机"), Line("沙拉") };
-            Data = On<PlayerDataManager>(q, false);
+            Data = rogue ? On<PlayerDataManager_Rogue>(q, false) : On<PlayerDataManager>(q, false);
             Data.Manager = q;
             for (int i = 0; i < lines; i++)
             {
@@ -202,6 +202,67 @@ public class LevelEventsTests : HostTest
         (choco.GetChoco, choco.OrderComplete, choco.GuestPhase) = (true, true, 2);
         Frames(2);
         Assert.Equal(10, Coins());
+    }
+
+    [Fact]
+    public void TimerAndIcecreamItemsSpendOnlyWhenTheyAct()
+    {
+        Level();
+        SandyItem_Timer timer = Make<SandyItem_Timer>("时停", t => (t.TimerEvent, t.KeepTime) = (Pe("时停事件"), 0.5f));
+        SandyItem_Icecream ice = Make<SandyItem_Icecream>("冰淇淋", i => i.TeachEvent01 = Pe("冰淇淋教学"));
+        SandyItemManager bar = Bar(new SPItem { ItemID = "时停", Count = 2, CurrectScript = timer }, new SPItem { ItemID = "冰淇淋", Count = 1, CurrectScript = ice });
+        Frames(1);
+        Action<string> use = id => bar.IconList.First(i => i.ItemID == id).Cmd_ButtonDown_UseItem();
+        use("时停");
+        use("时停");
+        Assert.True(Ev("时停事件").Active && bar.Cmd_GetItem("时停").Count == 1);
+        Frames(11);
+        Assert.False(Ev("时停事件").Active);
+        use("冰淇淋");
+        Assert.Equal(1, bar.Cmd_GetItem("冰淇淋").Count);
+        OrderInfo served = Line();
+        served.Get = true;
+        GuestAction plain = Guest(0, 1, 0, null, Line(), served), busy = Guest(0, 1, 1, null, Line(), Line()), crab = Guest(27, 1, 2, null, Line(), Line(), Line());
+        use("冰淇淋");
+        Assert.Equal(new[] { 1, -3010, 1 }, new[] { plain, busy, crab }.Select(g => g.GuestPhase));
+        Assert.Equal(new[] { "时停" }, bar.BeforeItem);
+    }
+
+    [Fact]
+    public void SpatulaSwipeRefillsStationsUntilItsTimeRunsOut()
+    {
+        Level();
+        Add<LoadBar_Manager>();
+        GameObject panel = Obj("操作台面板");
+        EventUnit_Transport_Out lever = Make<EventUnit_Transport_Out>("拉杆", l =>
+        {
+            (l.enabled, l.AbleActiveBySpatula, l.AbleUse, l.ActiveCount) = (false, true, true, 2);
+            l.transform.SetParent(panel.transform);
+        });
+        SandyItem_Spatula spatula = Make<SandyItem_Spatula>("多功能铲", s =>
+        {
+            (s.MainCanves, s.CD_Show, s.ClickTime, s.SlideDis, s.KeepTime) = (panel, Obj("冷却", s.transform), 0.1f, 10, 0.5f);
+            s.CDBar = s.CD_Show.AddComponent<Image>();
+            (s.TeachEvent01, s.TeachEvent02, s.TeachEvent03) = (Pe("铲用", true), Pe("铲按", true), Pe("铲完", true));
+        });
+        SandyItemManager bar = Bar(new SPItem { ItemID = "多功能铲", Count = 1, CurrectScript = spatula });
+        Frames(1);
+        bar.IconList[0].Cmd_ButtonDown_UseItem();
+        Assert.True(spatula.NowUsing && Ev("铲用").Active && bar.IconList.Count == 0);
+        Assert.False(spatula.Cmd_ItemUsing());
+        Input.mousePosition = new Vector3(0, 0, 0);
+        Input.SetMouseButton(0, true);
+        Frames(4);
+        Assert.True(spatula.NowActive && spatula.CD_Show.activeSelf && Ev("铲按").Active);
+        Input.mousePosition = new Vector3(100, 0, 0);
+        Frames(2);
+        Assert.Equal(2, lever.LeftCount);
+        Frames(8);
+        Input.SetMouseButton(0, false);
+        Assert.True(!spatula.NowUsing && Ev("铲完").Active);
+        Frames(1);
+        Assert.False(spatula.CD_Show.activeSelf);
+        Assert.Empty(Engine.Errors);
     }
 
     // --- special guests
@@ -384,6 +445,137 @@ public class LevelEventsTests : HostTest
         Assert.Equal(new[] { 4 }, Data.BeforeSPEvent);
     }
 
+    // A skeleton whose named clips last 10 s, so a completion comes only when the test plays an unnamed one.
+    static SkeletonGraphic Clips(Component on, params string[] names)
+    {
+        SkeletonGraphic g = Spine(on);
+        g.skeletonDataAsset = new SkeletonDataAsset();
+        foreach (string n in names) g.skeletonDataAsset.skeletonData.Animations.Add(new Spine.Animation(n, 10));
+        return g;
+    }
+
+    [Fact]
+    public void MayorAddsAnOrderToHimselfAndFrontNeighbours()
+    {
+        Level(4);
+        GuestAction_Mayor m = null;
+        GuestAction mayor = Guest(0, 0, 1, g =>
+        {
+            OrderUi(g);
+            m = On<GuestAction_Mayor>(g);
+            (m.CurrectAction, m.PlusMark_Prefab, g.BaseKeepTime, g.ExtraRate) = (g, Engine.Prefab("加号"), 10, 1);
+            (m.CurrectSpine = On<GuestAction_Spine_Mayor>(g, false)).CurrectSpine = Clips(g, "技能", "待机");
+        }, Line(), Line());
+        GuestAction left = Guest(0, 1, 0, OrderUi, Line("饮料")), right = Guest(0, 2, 2, OrderUi, Line()), far = Guest(0, 1, 3, OrderUi, Line());
+        Frames(1);
+        Assert.Empty(mayor.GuestOrder.Info);
+        Assert.Equal(("技能", 9), (m.ActionList[0], m.ActionList.Count));
+        Assert.Single(mayor.GetComponentInChildren<GuestAction_UI_Order>().Icon_Grid.transform.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("加号"));
+        mayor.GuestPhase = 1;
+        m.CurrectSpine.CurrectSpine.AnimationState.SetAnimation(0, "入场", false);
+        Frames(3);
+        Assert.Equal("技能", Playing(m.CurrectSpine.CurrectSpine));
+        Assert.Equal(new[] { 1, 2, 1, 1 }, new[] { mayor, left, right, far }.Select(g => g.GuestOrder.Info.Count));
+        Assert.NotSame(mayor.GuestOrder.Info[0], left.GuestOrder.Info[1]);
+        Assert.Equal((1, 1.05f), (m.OrderCount, mayor.ExtraRate));
+        Assert.Equal(8, m.ActionList.Count);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PatrickPayRoulette_TapLocksIt_DiamondAfterFive()
+    {
+        Level();
+        (Quest.GuestWaitTime, ExtraAction_PatrickStar.DiamondCount) = (new List<int> { 10, 10, 10 }, 5);
+        Calc.gameObject.AddComponent<QuestData_GuestInfo>().GuestDataList = new List<GuestData>();
+        Squidward().enabled = false;
+        Obj("抓娃娃机移动点位");
+        SandyItemManager bar = Bar(new SPItem { ItemID = "派大星身份证" });
+        GameObject coin = Resources.Load<GameObject>("Prefab/Coin");
+        Func<bool, float, GuestAction> patrick = (sp, hold) => Guest(3, 1, 0, g =>
+        {
+            (g.enabled, g.SPSkill, g.HoldTime, g.JallyfishCreatPos, g.MaxHitChance) = (true, sp, hold, g.gameObject, 1);
+            (g.PayItemPrefabList, g.GuestArt) = (new List<GameObject> { coin, null, null, coin }, g.gameObject.AddComponent<Image>());
+        }, Line());
+        GuestAction lucky = patrick(true, 0.01f), plain = patrick(false, 99);
+        Frames(1);
+        (lucky.HideCoin, lucky.GuestPhase, lucky.Timer, lucky.KeepTime, lucky.HoldTimer, lucky.PaySelection) = (2, 6, 0, 5, 0.01f, 0);
+        Frames(2);
+        Assert.Equal((6, 3), (lucky.GuestPhase, lucky.PaySelection));
+        lucky.Cmd_ButtonDown_PatrickStar();
+        Frames(1);
+        Assert.Equal((2, 6, 0), (lucky.GuestPhase, Coins(), ExtraAction_PatrickStar.DiamondCount));
+        (plain.HideCoin, plain.GuestPhase, plain.Timer, plain.KeepTime, plain.PaySelection) = (2, 6, 0, 5, 1);
+        Frames(2);
+        Assert.Equal(6, plain.GuestPhase);
+        plain.Cmd_ButtonDown_PatrickStar();
+        Frames(1);
+        Assert.Equal((1, 0, 1), (bar.Cmd_GetItem("派大星身份证").Count, plain.HideCoin, ExtraAction_PatrickStar.DiamondCount));
+        Add<ExtraAction_PatrickStar>();
+        Quest.QuestFinish = true;
+        Frames(1);
+        Assert.Equal(0, ExtraAction_PatrickStar.DiamondCount);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ManRayThrowsABasketOnAStation_ATapClearsIt()
+    {
+        Level();
+        EventUnit_Inventory station = Stock("汉堡_操作台", Item("面包_必要", 0));
+        GameObject spot = Obj("洗衣篮存储位点_汉堡_操作台"), basket = Engine.Prefab("洗衣篮");
+        basket.AddComponent<GuestAction_ManRay_Basket>().BasketAni = basket.AddComponent<Animator>();
+        GuestAction ray = Guest(0, 1, 0, g =>
+        {
+            GuestAction_ManRay m = On<GuestAction_ManRay>(g);
+            (m.CurrectAction, m.ActiveTime_Type00, m.Basket_Prefab, m.CurrectSpine) = (g, 0.5f, basket, Spine(g));
+            (m.ManRaySpine = On<GuestAction_Spine_ManRay>(g, false)).CurrectSpine = m.CurrectSpine;
+            m.ManRaySpine.ArtRect = g.transform;
+        });
+        Frames(12);
+        GuestAction_ManRay_Basket thrown = spot.GetComponentInChildren<GuestAction_ManRay_Basket>();
+        Assert.True(thrown.CurrectInventory == station && station.UnableUse);
+        ray.GuestPhase = 2;
+        thrown.Cmd_ButtonDown_BasketThrow();
+        station.UnableUse = false;
+        Frames(1);
+        Assert.True(station.UnableUse);
+        Frames(9);
+        thrown.Cmd_ButtonDown_BasketThrow();
+        Frames(1);
+        Assert.True(!station.UnableUse && thrown.BasketAni.GetCurrentAnimatorStateInfo(0).IsName("扔走"));
+        Frames(60);
+        Assert.True(thrown == null && !station.UnableUse);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DiningCarCandyGoesInOnlyForAQuickServe()
+    {
+        Level();
+        GameObject drop = Obj("糖果入库位置");
+        Ev("糖果能够入库").Active = true;
+        Func<float, GuestAction_DiningCar_Candy> guest = timer => Guest(0, 1, 0, g =>
+        {
+            GuestAction_DiningCar_Candy c = On<GuestAction_DiningCar_Candy>(g);
+            (c.GuestTimer = On<GuestAction_UI_Timer>(g, false)).Owner = g;
+            (c.HaveCandy, c.CandyIcon, c.TargetTimeRate, g.Timer) = (true, Obj("糖果", g.transform), 0.5f, timer);
+            (c.CandyAbleEvent, c.CandyInEvent, c.RangePos) = (Pe("糖果能够入库"), Pe("糖果入库"), new List<Vector2> { new Vector2(0, 0), new Vector2(3, 0) });
+            g.transform.position = new Vector3(timer, 0, 0);
+        }).GetComponent<GuestAction_DiningCar_Candy>();
+        GuestAction_DiningCar_Candy slow = guest(20), quick = guest(3);
+        Frames(1);
+        Assert.True(quick.CandyIcon.activeSelf && !slow.CandyIcon.activeSelf && !slow.HaveCandy);
+        (slow.GuestTimer.Owner.GuestPhase, slow.GuestTimer.Owner.OrderComplete) = (2, true);
+        Frames(1);
+        Assert.False(Ev("糖果入库").Active);
+        (quick.GuestTimer.Owner.GuestPhase, quick.GuestTimer.Owner.OrderComplete) = (2, true);
+        Frames(1);
+        Assert.True(Ev("糖果入库").Active && !quick.CandyIcon.activeSelf);
+        Assert.Equal(3, drop.transform.position.x);
+        Assert.Empty(Engine.Errors);
+    }
+
     // --- thieves and pests
 
     GuestAction_UI_Coin Coin(float x)
@@ -564,6 +756,42 @@ public class LevelEventsTests : HostTest
     }
 
     [Fact]
+    public void RogueSpawnerPairsBarnacleBoy_RefreshSkips_SweepFreesTypes()
+    {
+        Level(3, true);
+        PlayerDataManager_Rogue spawner = (PlayerDataManager_Rogue)Data;
+        Calc.gameObject.AddComponent<QuestData_GuestInfo>().GuestDataList = new List<GuestData>();
+        Obj("小偷（蟹老板）存储网格");
+        Obj("小偷（痞老板）存储网格");
+        WorkShop_Manager.Instance.QuestEventList = new List<QuestEventInfo> { new QuestEventInfo { EventID = 11, GuestHardLv = 1 } };
+        (spawner.AbleGuestList, spawner.Guest_Grid, spawner.IcecreamPoint) = (new List<int> { 11 }, Obj("Guest_Grid"), Obj("冰淇淋点").GetComponent<RectTransform>());
+        (spawner.PointCounts, spawner.MovePos) = (new List<GameObject> { Obj("点0"), Obj("点1"), Obj("点2") }, new[] { Obj("入口"), Obj("出口") });
+        spawner.Guest_Prefabs = new[] { (11, "企鹅男孩"), (15, "美人鱼战士") }.Select(p =>
+        {
+            GameObject prefab = Engine.Prefab("顾客预制体_" + p.Item2);
+            prefab.AddComponent<GuestAction>().enabled = false;
+            return new GuestPerfabInfo { GuestType = p.Item1, GuestPrefab_Unit = prefab };
+        }).ToList();
+        (Quest.TimeEventID, Quest.MaxGuestCount, Quest.RogueMode, spawner.enabled) = ("时间事件", 9, true, true);
+        Frames(2);
+        (Quest.RogueMode_Refresh, Ev("时间事件").Active, Ev("时间事件").EventActiver) = (true, true, "特殊事件");
+        Frames(1);
+        Assert.False(Ev("时间事件").Active);
+        Assert.Empty(spawner.GuestList);
+        (Quest.RogueMode_Refresh, Ev("时间事件").Active) = (false, true);
+        Frames(1);
+        Assert.Equal(new[] { "顾客预制体_企鹅男孩(Clone)_0", "顾客预制体_美人鱼战士(Clone)_0" }, spawner.GuestList.Select(g => g.name));
+        Assert.Equal(new[] { 2, 1 }, spawner.GuestList.Select(g => g.GetComponent<GuestAction>().StayPoint));
+        Assert.Equal((1, 15), (spawner.MermaidManCount, spawner.BeforeSPEvent.Single()));
+        Assert.True(Ev("章鱼哥迎宾").Active);
+        Assert.Equal(new[] { 11, 15 }, spawner.SPTypeList);
+        foreach (GameObject g in spawner.GuestList) UnityEngine.Object.Destroy(g);
+        Frames(5);
+        Assert.Empty(spawner.SPTypeList);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void TipCoinsByOrderType_IconFollows_LikesGatherCombos()
     {
         Level();
@@ -640,6 +868,35 @@ public class LevelEventsTests : HostTest
     }
 
     [Fact]
+    public void SPTutorialSkipsSavedSteps_ShowsTheRest()
+    {
+        Level();
+        Calc.AllTeachStatus = new TeachStatus { TeachList = new List<TeachData> { new TeachData { TeachID = "学过", BeenTeach = true }, new TeachData { TeachID = "没学" } } };
+        Func<string, SPTeachInfo> step = id => new SPTeachInfo
+        {
+            TeachID = id, WordInfo = id, ActivePos = new Vector2(5, 6), CurrectEvent = Pe("开始", true),
+            CompareType = 1, CompareEvent = new List<PremiseEventInfo> { Pe("完成", true) },
+        };
+        SPTeachManager teach = Make<SPTeachManager>("沙滩教程", t =>
+        {
+            t.TeachUnitTrans = (t.TeachUnit = Obj("教程框", t.transform)).GetComponent<RectTransform>();
+            (t.TeachWord, t.TeachAudio) = (t.TeachUnit.AddComponent<Text>(), t.gameObject.AddComponent<AudioSource>());
+            t.SPTeachInfoList = new List<SPTeachInfo> { step("学过"), step("没学") };
+        });
+        Frames(1);
+        Assert.True(teach.TeachActive && !teach.TeachUnit.activeSelf);
+        Ev("开始").Active = true;
+        Frames(1);
+        Assert.Equal(("没学", new Vector2(5, 6)), (teach.TeachWord.text, teach.TeachUnitTrans.anchoredPosition));
+        Ev("完成").Active = true;
+        Frames(1);
+        Assert.True(!teach.TeachUnit.activeSelf && teach.SPTeachInfoList[1].BeenActived);
+        Ev("完成").Active = false;
+        Frames(1);
+        Assert.False(teach.NowTeaching);
+    }
+
+    [Fact]
     public void SpatulaTutorialSavesOnce_TimeStopLatches()
     {
         Level();
@@ -668,6 +925,30 @@ public class LevelEventsTests : HostTest
         File.Delete(file);
         Frames(2);
         Assert.False(File.Exists(file));
+    }
+
+    [Fact]
+    public void RogueFloorsReapplyMealCardsWithoutStacking()
+    {
+        Level();
+        Add<LoadBar_Manager>();
+        (RogueMode_DataTransmitter.Instance.RogueMode_Active, RogueMode_DataTransmitter.Instance.MealIDList) = (true, new[] { 4, 0, 4 });
+        Obj("炸薯条机").AddComponent<EventUnit_AutoChange>().enabled = false;
+        Obj("序列化脚本_肉饼").AddComponent<Lvup_AutoChangeSpeedUp>().enabled = false;
+        EventUnit_Inventory burger = Stock("汉堡_操作台", Item("面包_必要"), Item("肉饼_必要"), Item("生菜")), fries = Stock("薯条_操作台");
+        fries.BasePrice = 5;
+        RogueMode_Manager floor = Make<RogueMode_Manager>("爬塔", r => r.enabled = false);
+        Add<MealEffectInfo_Manager>();
+        Frames(1);
+        for (int i = 0; i < 2; i++)
+        {
+            floor.LayerStatus = 2;
+            Frames(1);
+            floor.LayerStatus = 0;
+            Frames(1);
+        }
+        Assert.Equal((0.5f, 0.5f, 3), (burger.PriceRate, fries.PriceRate, fries.BasePrice));
+        Assert.Empty(Engine.Errors);
     }
 
     // --- the helper, mode switches
