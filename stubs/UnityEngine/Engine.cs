@@ -19,6 +19,7 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime)
         {
+            DestroyPending(); // asked for since the last frame ended (by the host, or while a scene loaded)
             Time.Advance(deltaTime);
             List<Behaviour> live = Live();
             foreach (Behaviour b in live)
@@ -40,7 +41,7 @@ namespace UnityEngine
 
         static bool Alive(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
-        internal static void EndOfFrame()
+        static void DestroyPending()
         {
             while (pendingDestroy.Count > 0)
             {
@@ -48,6 +49,11 @@ namespace UnityEngine
                 pendingDestroy.Clear();
                 foreach (Object o in list) Object.DestroyImmediate(o);
             }
+        }
+
+        internal static void EndOfFrame()
+        {
+            DestroyPending();
             Input.EndFrame();
             SceneManagement.SceneManager.LoadPending();
         }
@@ -99,7 +105,7 @@ namespace UnityEngine
             Errors.Clear();
             Resources.Clear();
             Time.Reset();
-            Input.EndFrame();
+            Input.Reset();
             SceneManagement.SceneManager.Reset();
         }
     }

@@ -40,5 +40,12 @@ namespace UnityEngine
             for (int i = 0; i < 3; i++) down[i] = up[i] = false;
             keysDown.Clear();
         }
+
+        internal static void Reset()
+        {
+            EndFrame();
+            for (int i = 0; i < 3; i++) held[i] = false;
+            mousePosition = default;
+        }
     }
 }
