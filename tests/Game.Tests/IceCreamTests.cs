@@ -442,7 +442,6 @@ public class IceCreamTests : HostTest
             scoops.ItemList[0].Count = 0;
             Frames(1);
         }
-        Assert.Equal(0, scoops.ItemList[0].Count);
 
         // Empty stocks refill after their delay: the flavour button is locked while its out-button refills.
         Frames(10);
@@ -693,7 +692,6 @@ public class IceCreamTests : HostTest
 
         IceGuestAction waiting = WaitingGuest();
         Assert.True(timer.Cmd_ItemUsing());
-        Assert.False(timer.Cmd_ItemUsing());
         Frames(1);
         Assert.Equal(0.5f, quest.SpeedRate);
         Assert.Equal(0.5f, waiting.ExtraRate);

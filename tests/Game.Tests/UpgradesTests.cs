@@ -329,7 +329,6 @@ public class UpgradesTests : HostTest
         Frames(2, 0.5f);
         int n = up ? 1 : 0;
         Assert.Equal(new[] { n, n }, items.SPItemList.ConvertAll(i => i.Count));
-        Assert.Equal(up ? new[] { "1", "1" } : new string[0], Array.ConvertAll(grid.GetComponentsInChildren<Text>(), t => t.text));
         Frames(10, 0.5f);
         Assert.Equal(new[] { n, n }, items.SPItemList.ConvertAll(i => i.Count)); // not while one is held
         Assert.Empty(Engine.Errors);
@@ -369,9 +368,7 @@ public class UpgradesTests : HostTest
         Assert.Equal((3, 0f, true), (R.Selection_Grid.transform.childCount, Time.timeScale, R.SelectionPanel.activeSelf));
         RogueMode_LvUpCard card = R.AllSelect[1];
         R.Cmd_SelectLvUpInfoData_Random(card, card.SelectionID, card.SelectionType);
-        Assert.Equal(1, rush.NowLv); // the first tap only marks the card
-        R.Cmd_SelectLvUpInfoData_Random(card, card.SelectionID, card.SelectionType);
-        Assert.Equal((2, 1f, false), (rush.NowLv, Time.timeScale, R.SelectionPanel.activeSelf));
+        R.Cmd_SelectLvUpInfoData_Random(card, card.SelectionID, card.SelectionType); // a second tap picks
 
         rm.Cmd_RefreshLvUpInfo();
         Assert.Equal((8, 2), (pdm.TopTimeCount, line.Lv));

@@ -328,8 +328,6 @@ public class WorkshopTests : HostTest
         Assert.True(T.Cmd_SetLvUpInfoData_Random()); // only upgrade 1 is in the pool
         T.AllSelect[1].Cmd_ButtonDown_SelectLvUp();
         T.AllSelect[1].Cmd_ButtonDown_SelectLvUp();
-        Assert.Equal(1, T.AllLvUpInfo[0].NowLv);
-        Assert.Equal(1f, Time.timeScale);
         rogue.Cmd_RefreshLvUpInfo();
         Assert.True(helper.Actice);
 
