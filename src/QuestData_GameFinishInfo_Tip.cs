@@ -4,9 +4,10 @@ using UnityEngine;
 /// <summary>
 /// 小费模式的结算模块：决定每份订单的小费、在客人位置掉落小费硬币（拾取后计入TipCount），
 /// 客人未给齐时记录（有血量限制的关卡同时扣血，血量为0时关卡提前结束）；
-/// 关卡结束时小费达到关卡的小费目标即得三星，写入成绩，小费作为金币奖励并存档，然后打开小费结算界面。
+/// 关卡结束时小费达到关卡的小费目标即得三星，写入成绩，小费作为金币奖励并存档，然后打开小费结算界面
+/// （结算界面上的QuestData_GameFinishPanel_Tip）。
 /// </summary>
-public class QuestData_GameFinishInfo_Tip : MonoBehaviour
+public class QuestData_GameFinishInfo_Tip : QuestData_GameFinishInfo
 {
     [System.Serializable]
     public class TipInfo
@@ -19,60 +20,15 @@ public class QuestData_GameFinishInfo_Tip : MonoBehaviour
     [Tooltip("当前获得的小费")]
     public static int TipCount;
 
-    [Tooltip("玩家的血量")]
-    public int PlayerHP = 3;
     [Tooltip("每份订单的基础小费")]
     public int BaseTip = 1;
     [Tooltip("各类订单的小费，没有列出的类型取基础小费")]
     public List<TipInfo> TipInfoList;
-    [Tooltip("客人未给齐的事件")]
-    public PremiseEventInfo UnCompleteEvent;
-    [Tooltip("小费结算界面")]
-    public QuestData_GameFinishPanel_Tip FinishPanel;
-    [Tooltip("完成所有订单")]
-    public bool CompleteOrder;
-    [Tooltip("已经结算")]
-    public bool Finish;
 
     void Awake()
     {
         Instance = this;
         TipCount = 0;
-    }
-
-    void Start()
-    {
-        UnCompleteEvent.PremiseEventID = "未给齐";
-        UnCompleteEvent.Cmd_LoadEvent();
-        CompleteOrder = true;
-        Finish = false;
-    }
-
-    void Update()
-    {
-        if (Finish)
-        {
-            return;
-        }
-        if (UnCompleteEvent.PremiseEvent.Active)
-        {
-            UnCompleteEvent.PremiseEvent.Active = false;
-            CompleteOrder = false;
-            if (QuestData_Calculator.Instance.SelectQuestData.HPLimit)
-            {
-                PlayerHP -= 1;
-                if (PlayerHP <= 0)
-                {
-                    QuestEventManager.Instance.QuestStart = false;
-                    QuestEventManager.Instance.QuestFinish = true;
-                }
-            }
-        }
-        if (QuestEventManager.Instance.QuestFinish)
-        {
-            Finish = true;
-            Cmd_GameFinish();
-        }
     }
 
     /// <summary>
@@ -120,8 +76,9 @@ public class QuestData_GameFinishInfo_Tip : MonoBehaviour
         });
     }
 
-    public void Cmd_GameFinish()
+    public override void Cmd_GameFinish()
     {
+        QuestData_GameFinishPanel_Tip Panel = FinishPanel.GetComponent<QuestData_GameFinishPanel_Tip>();
         int Score = 0;
         int Bonas = 0;
         int Target = QuestData_Calculator.Instance.SelectQuestData.TipValue;
@@ -131,29 +88,20 @@ public class QuestData_GameFinishInfo_Tip : MonoBehaviour
             {
                 Score = 6;
             }
-            ScoreInfo Info = QuestData_Calculator.Instance.SelectScoreInfo;
-            if (Score > Info.Score)
-            {
-                Info.Score = Score;
-            }
-            if (Score >= 2 && CompleteOrder)
-            {
-                Info.CompleteOrder = true;
-                Info.NoWaste = true;
-            }
+            Cmd_ScoreConfirm(Score);
             Bonas = TipCount;
             QuestData_Calculator.Instance.Coin += Bonas;
-            FinishPanel.FinishType = 0;
+            Panel.FinishType = 0;
         }
         else
         {
-            FinishPanel.FinishType = 1;
+            Panel.FinishType = 1;
         }
         QuestData_Calculator.Instance.Cmd_SaveScoreData();
-        FinishPanel.TipTarget = Target;
-        FinishPanel.QuestScore = Score;
-        FinishPanel.BaseValue = Bonas;
-        FinishPanel.FinalBonas = Bonas;
-        FinishPanel.gameObject.SetActive(true);
+        Panel.TipTarget = Target;
+        Panel.QuestScore = Score;
+        Panel.BaseValue = Bonas;
+        Panel.FinalBonas = Bonas;
+        FinishPanel.SetActive(true);
     }
 }

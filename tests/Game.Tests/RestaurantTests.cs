@@ -136,9 +136,10 @@ public class RestaurantTests : HostTest
         like.UnCompleteEvent = new PremiseEventInfo();
         like.LikeManager = mode.LikeManager = h.AddComponent<LikeMode_Manager>();
         mode.LikeFinishUI = Obj("集赞结算", h.transform);
-        like.FinishPanel = Panel<QuestData_GameFinishPanel_Like>(mode.LikeFinishUI);
-        like.FinishPanel.LikeManager = like.LikeManager;
-        like.FinishPanel.InComingPerLike = 2;
+        QuestData_GameFinishPanel_Like likePanel = Panel<QuestData_GameFinishPanel_Like>(mode.LikeFinishUI);
+        like.FinishPanel = likePanel.gameObject;
+        likePanel.LikeManager = like.LikeManager;
+        likePanel.InComingPerLike = 2;
         QuestData_GameFinishInfo_Rogue rogue = mode.RogueFinishUnit = h.AddComponent<QuestData_GameFinishInfo_Rogue>();
         rogue.UnCompleteEvent = new PremiseEventInfo();
         rogue.RogueManager = mode.RogueManager = h.AddComponent<RogueMode_Manager>();
@@ -147,7 +148,7 @@ public class RestaurantTests : HostTest
         tip.UnCompleteEvent = new PremiseEventInfo();
         tip.TipInfoList = new List<QuestData_GameFinishInfo_Tip.TipInfo>();
         mode.TipFinishUI = Obj("小费结算", h.transform);
-        tip.FinishPanel = Panel<QuestData_GameFinishPanel_Tip>(mode.TipFinishUI);
+        tip.FinishPanel = Panel<QuestData_GameFinishPanel_Tip>(mode.TipFinishUI).gameObject;
         return mode;
     }
 
@@ -450,11 +451,11 @@ public class RestaurantTests : HostTest
         RunUntil(() => Clock.QuestFinish, 40);
         Frames(1);
         Assert.True(mode.CountDownShowUnit.CloseUnit.activeSelf);
-        Assert.True(mode.LikeFinishUnit.FinishPanel.gameObject.activeSelf);
+        Assert.True(mode.LikeFinishUnit.FinishPanel.activeSelf);
         Assert.Equal(6, Q.SelectScoreInfo.Score);
         Assert.Equal(2, Q.Coin);
 
-        QuestData_GameFinishPanel_Like panel = mode.LikeFinishUnit.FinishPanel;
+        QuestData_GameFinishPanel_Like panel = mode.LikeFinishUnit.FinishPanel.GetComponent<QuestData_GameFinishPanel_Like>();
         RunUntil(() => panel.NextQuestButton.activeSelf, 5);
         System.Action<Scene, LoadSceneMode> build = (scene, _) => { if (scene.name == "DataResetScene") Add<GC_RestartAction>().ChangeSceneUnit = Add<GC_ChangeScene>(); };
         SceneManager.sceneLoaded += build;
