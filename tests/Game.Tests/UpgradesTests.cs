@@ -450,7 +450,7 @@ public class UpgradesTests : HostTest
     }
 
     [Theory, InlineData(0), InlineData(3)]
-    public void SnailWalksAndCalmsGuestsAndMrKrabsHoldsTheGrillForTheLevelsTime(int nowLv)
+    public void SnailWalksAndCalmsGuestsAndTheGoldUpgradeHoldsTheGrillForTheLevelsTime(int nowLv)
     {
         Globals(Up("角色", nowLv));
         bool up = nowLv == 3;

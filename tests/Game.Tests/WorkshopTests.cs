@@ -561,7 +561,7 @@ public class WorkshopTests : HostTest
         Waiting(30).Cmd_CompareOrderInventory(Station());
         Frames(1);
         Assert.InRange(Coins.Sum(c => c.CoinValue), 6 + 1, 6 + 3);
-        M.NowSelectCookerType = 1; // Mr. Krabs holds coins back until the order is done
+        M.NowSelectCookerType = 1; // cooker 1 holds coins back until the order is done
         int before = Coins.Sum(c => c.CoinValue);
         Waiting(30).Cmd_GetChoco();
         Frames(1);
@@ -725,7 +725,7 @@ public class WorkshopTests : HostTest
     }
 
     [Fact]
-    public void MrKrabsCookerSwitchesTheScriptGroupsAndTheServeButtonOnlyForCookerOne()
+    public void GoldCookerSwitchesTheScriptGroupsAndTheServeButtonOnlyForCookerOne()
     {
         foreach (int cooker in new[] { 0, 1 })
         {
