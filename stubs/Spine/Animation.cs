@@ -4,7 +4,7 @@ namespace Spine
     public class Animation
     {
         public string Name { get; }
-        public float Duration { get; set; }
+        public float Duration { get; }
 
         public Animation(string name, float duration)
         {

@@ -4,7 +4,7 @@ namespace Spine
     public class TrackEntry
     {
         public Animation Animation { get; }
-        public bool Loop { get; set; }
+        public bool Loop { get; }
         // Plays the clip backwards on screen; it does not change when Complete is raised.
         public bool Reverse { get; set; }
         public float TrackTime { get; set; }

@@ -19,8 +19,6 @@ namespace UnityEngine
     {
         const int MaxDepth = 10;
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return "";

@@ -3,13 +3,12 @@ namespace UnityEngine
 {
     public enum ScreenOrientation
     {
-        LandscapeLeft = 3,
-        AutoRotation = 5
+        LandscapeLeft = 3
     }
 
     public static class Screen
     {
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.AutoRotation;
+        public static ScreenOrientation orientation { get; set; }
         public static bool autorotateToPortrait { get; set; } = true;
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
     }

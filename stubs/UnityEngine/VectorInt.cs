@@ -10,8 +10,6 @@ namespace UnityEngine
         public int y;
 
         public Vector2Int(int x, int y) { this.x = x; this.y = y; }
-
-        public override string ToString() => $"({x}, {y})";
     }
 
     [Serializable]
@@ -22,7 +20,5 @@ namespace UnityEngine
         public int z;
 
         public Vector3Int(int x, int y, int z) { this.x = x; this.y = y; this.z = z; }
-
-        public override string ToString() => $"({x}, {y}, {z})";
     }
 }

@@ -14,8 +14,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> m_Listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
 
         public void Invoke()
         {
@@ -29,8 +27,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
 
         public void Invoke(T0 arg0)
         {

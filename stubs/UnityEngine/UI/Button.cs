@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.UI.Button (not the engine's code): a click runs onClick while the button is usable.
+// Stand-in for the Unity engine's UnityEngine.UI.Button (not the engine's code): a click runs onClick while the button is enabled and active.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -6,13 +6,11 @@ namespace UnityEngine.UI
 {
     public class Button : Selectable, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent { }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public UnityEvent onClick = new UnityEvent();
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (!enabled || !gameObject.activeInHierarchy || !interactable)
+            if (!enabled || !gameObject.activeInHierarchy)
                 return;
             onClick.Invoke();
         }

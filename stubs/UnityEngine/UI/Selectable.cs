@@ -3,6 +3,5 @@ namespace UnityEngine.UI
 {
     public class Selectable : MonoBehaviour
     {
-        public bool interactable = true;
     }
 }
