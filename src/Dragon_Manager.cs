@@ -2,6 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Run state of the dragon mini-game. GameStatus: 1 ready, 2 playing, 3 run over (other values idle).
+/// The scene is ready on its first frame; the start button's Cmd_GameStart begins a run, and a new
+/// run comes by reloading the scene.
 /// Update runs the timers the other dragon scripts only read: the combo window (the combo and its
 /// speed-up end when it runs out), the fire-stone effect and the slow-down after hitting fire. It
 /// derives the move speed from them and ends the run when HP is gone.
@@ -69,6 +71,21 @@ public class Dragon_Manager : MonoBehaviour
     void Start()
     {
         HP_Now = HP_Base;
+        GameStatus = 1;
+    }
+
+    public void Cmd_GameStart()
+    {
+        // Starting is ignored unless ready.
+        if (GameStatus != 1)
+        {
+            return;
+        }
+        HP_Now = HP_Base;
+        Score_Now = 0;
+        Combo_Now = 0;
+        Coin_Count = 0;
+        GameStatus = 2;
     }
 
     // Update is called once per frame

@@ -1,5 +1,5 @@
 // The dragon mini-game: steering and jumping, group spawns and scrolling, hits (score, combo, HP, fire stone, coin) and
-// the end of a run. The host sets Dragon_Manager.GameStatus itself: nothing in the game's code starts a run.
+// the end of a run. Runs start as the scene's start button does, from the ready state of its first frame.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,6 +49,13 @@ public class DragonTests : HostTest
         dragon.SetActive(true);
     }
 
+    // The scene's first frame makes the game ready; the start button's call begins the run.
+    void StartRun()
+    {
+        Frames(1);
+        M.Cmd_GameStart();
+    }
+
     // A flying unit with its hit logic; a prefab asset when asPrefab, else a scene object.
     static Dragon_HitUnit Unit(int hitType, int objectType, bool asPrefab = false)
     {
@@ -79,7 +86,7 @@ public class DragonTests : HostTest
     public void JumpModeTurnsGravityOnInPlayJumpsUnlessHeldAndStopsOutsidePlay()
     {
         Scene();
-        M.GameStatus = 2;
+        StartRun();
         Frames(1);
         Assert.True(A.ActionButton.activeSelf);
         Assert.Equal(3, Body.gravityScale);
@@ -113,7 +120,7 @@ public class DragonTests : HostTest
     public void BarModeMovesTheDragonAlongItsPointsOnlyInPlay()
     {
         Scene(0);
-        M.GameStatus = 2;
+        StartRun();
         Frames(1);
         A.ActionBar.value = 1;
         Frames(1);
@@ -143,7 +150,7 @@ public class DragonTests : HostTest
         creator.FireStone_CreatTime_Base = 100;
         creator.EventList.Add(new Dragon_FlyUnitCreator.DragonGroupEventInfo { EventString = "1_0_1/0_0_2", KeepTime = 100 });
         go.SetActive(true);
-        M.GameStatus = 2;
+        StartRun();
 
         Frames(3, 0.25f); // picks the group, then 0.5 s (CreatSpeed_Now × 1): the first unit at point 1
         Assert.Equal(1, creator.Units_Grid.childCount);
@@ -173,7 +180,7 @@ public class DragonTests : HostTest
         creator.FireStone_MinusTime = 100;
         creator.EventList.Add(new Dragon_FlyUnitCreator.DragonGroupEventInfo { EventString = "0_0_100", KeepTime = 1000 });
         go.SetActive(true);
-        M.GameStatus = 2;
+        StartRun();
 
         Frames(4, 0.25f);
         Assert.Equal(1, creator.Units_Grid.childCount);
@@ -213,7 +220,7 @@ public class DragonTests : HostTest
     public void ScoreHitsCountTheComboAndAComboRingLocksTheDragonUntilTheComboRunsOut()
     {
         Scene();
-        M.GameStatus = 2;
+        StartRun();
         Frames(1);
         Collider2D dragon = Zone("HitZone");
 
@@ -254,7 +261,7 @@ public class DragonTests : HostTest
         Scene();
         Dragon_HeadStar star = Add<Dragon_HeadStar>();
         star.HeadStar = Obj("Star");
-        M.GameStatus = 2;
+        StartRun();
         Frames(1);
         Assert.Equal(4, M.MoveSpeed_Now);
         Collider2D dragon = Zone("HitZone");
@@ -288,7 +295,7 @@ public class DragonTests : HostTest
         item.Icon = Obj("Icon");
         item.Bar = Add<Image>("Bar");
         hud.SetActive(true);
-        M.GameStatus = 2;
+        StartRun();
         Frames(1);
         Assert.False(item.Icon.activeSelf);
 
@@ -342,7 +349,10 @@ public class DragonTests : HostTest
     {
         Scene();
         M.HP_Base = 1;
-        M.GameStatus = 2;
+        Frames(1);
+        Assert.Equal(1, M.GameStatus);
+        M.Cmd_GameStart();
+        Assert.Equal(2, M.GameStatus);
         Frames(1);
         Dragon_HitUnit other = Unit(0, 0);
 
@@ -353,6 +363,8 @@ public class DragonTests : HostTest
         Frames(1);
         Assert.False(other);
         Assert.False(A.ActionButton.activeSelf);
+        M.Cmd_GameStart(); // a new run needs the scene reloaded
+        Assert.Equal(3, M.GameStatus);
         Assert.Empty(Engine.Errors);
     }
 }
