@@ -55,10 +55,12 @@ public class BurgerThiefAction : MonoBehaviour
         {
             Cmd_AnimationFinish();
         };
-        // Destroy takes effect after this frame, so the rest of Start still runs and needs
-        // CurrectBurger.
+        // Destroy takes effect after this frame, so Start stops here and the component is
+        // disabled until then, since the rest needs CurrectBurger.
         if (CurrectBurger==null){
             Destroy(this.gameObject);
+            enabled = false;
+            return;
         }
         Spine.Skeleton skeleton = CurrectSpine.Skeleton;
         skeleton.SetSkin(skeleton.Data.FindSkin("痞老板1"));
