@@ -7,6 +7,7 @@ using System;
 /// <summary>
 /// 自动切换状态的行为
 /// </summary>
+[Serializable]
 public class AutoChangeValue
 {
     /// <summary>
