@@ -80,11 +80,11 @@ public class EventUnit_AutoChange_Burger : MonoBehaviour
     //报废的特殊汉堡的专属的逻辑
     public void Cmd_BurgerEventLogic()
     {
-        // An empty stack resets the burger to raw once; the ID guard keeps this from repeating
-        // every frame.
+        // An empty stack resets the burger to raw once; the ID and status guard keeps this from
+        // repeating every frame.
         if (CurrectItem.Count == 0)
         {
-            if (CurrectItem.ID != "汉堡胚_生")
+            if (CurrectItem.ID != "汉堡胚_生" || BurgerStatus != "空")
             {
                 CurrectItem.ID = "汉堡胚_生";
                 BurgerStatus = "空";
