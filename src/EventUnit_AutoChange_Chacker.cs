@@ -56,7 +56,7 @@ public class EventUnit_AutoChange_Chacker : MonoBehaviour
                     if (InvList.ID == ItemList.ChackItemID)
                     {
                         // Bound once in Start. If nothing matches, Item stays null and the reset
-                        // below throws.
+                        // below skips renaming it.
                         ItemList.Item = InvList;
                         break;
                     }
@@ -130,7 +130,10 @@ public class EventUnit_AutoChange_Chacker : MonoBehaviour
                 if (!isThisItemExist && !List.BeenReset)
                 {
                     List.BeenReset = true;
-                    List.Item.ID = List.ResetName;
+                    if (List.Item != null)
+                    {
+                        List.Item.ID = List.ResetName;
+                    }
 
                     foreach (PremiseEventInfo EventList in List.CurrectEventStatus)
                     {
