@@ -57,12 +57,11 @@ public class EventUnit_Icecream_GetFavor_Click : MonoBehaviour
             CurrectSource = CurrectInventory.Cmd_SearchCurrectItem(SourceID);
         }
 
-        if (CurrectSource != null && !Using)
+        if (!Using)
         {
             bool flag = false;
-            if (CurrectSource.Count > 0) flag = true;
-            // Able is only recomputed when CurrectSource exists. With no stock record, the
-            // previous state is kept.
+            if (CurrectSource != null && CurrectSource.Count > 0) flag = true;
+            // Able is recomputed while not in use. With no stock record, it is false.
             if (flag != Able) Able = flag;
         }
 
@@ -78,7 +77,7 @@ public class EventUnit_Icecream_GetFavor_Click : MonoBehaviour
 
     public void Cmd_ChangeFavor()
     {
-        if (Able)
+        if (Able && CurrectSource != null)
         {
             foreach (var item in IcecreamFaverInfoList)
             {
