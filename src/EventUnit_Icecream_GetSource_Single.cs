@@ -151,7 +151,7 @@ public class EventUnit_Icecream_GetSource_Single : MonoBehaviour
             //将冰淇淋库存放到冰淇淋仓库中
             if (IcecreamInventory.PackageStatus != 0)
             {
-                if (IcecreamInventory.Cmd_GetIcecreamSource(SourceID, SourceType))
+                if (CurrectSource != null && IcecreamInventory.Cmd_GetIcecreamSource(SourceID, SourceType))
                 {
                     //拖动成功
                     CurrectSource.Count -= 1;//在对应的仓库中扣除一个药剂生产指标。
