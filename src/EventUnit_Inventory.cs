@@ -103,14 +103,14 @@ public class EventUnit_Inventory : MonoBehaviour
 
             foreach(var i in GlobalInventory.Instance.InventoryList)
             {
-                // Matching is by prefix, so any ID starting with GroupName joins, and its last
-                // segment must parse as an int or Parse throws.
+                // Matching is by prefix, so any ID starting with GroupName and ending in a
+                // numeric segment joins.
                 if (i.InventoryID.StartsWith(GroupName))
                 {
-                    Group.Add(i);
-
                     string[] ItemString = i.InventoryID.Split("_");
-                    int ItemID = int.Parse(ItemString[ItemString.Length - 1]);
+                    if (!int.TryParse(ItemString[ItemString.Length - 1], out int ItemID)) { continue; }
+
+                    Group.Add(i);
                     if (GroupRange.x > ItemID) { GroupRange.x = ItemID; }
                     if (GroupRange.y < ItemID) { GroupRange.y = ItemID; }
 
@@ -332,9 +332,9 @@ public class EventUnit_Inventory : MonoBehaviour
                             bool CheckGroupActive = false;
                             foreach (var _checkItem in GlobalInventory.Instance.ActiveGroupList)
                             {
-                                // Outbound skips only when a different member already handled the
+                                // Outbound skips when any member already handled the
                                 // event.
-                                if (_checkItem.EventID == j.OutboundEvent.EventID && _checkItem.GroupID.StartsWith(GroupName) && _checkItem.GroupID != InventoryID)
+                                if (_checkItem.EventID == j.OutboundEvent.EventID && _checkItem.GroupID.StartsWith(GroupName))
                                 {
                                     CheckGroupActive = true;
                                 }
@@ -440,8 +440,8 @@ public class EventUnit_Inventory : MonoBehaviour
                         for (int GroupRangeNow = GroupRange.x; GroupRangeNow < GroupRange.y + 1; GroupRangeNow++)
                         {
                             EventUnit_Inventory CheckInventory = Cmd_SearchInventory(GroupRangeNow);
-                            // Assumes every number in GroupRange has a member; a gap gives null
-                            // here.
+                            // A gap in GroupRange gives null here and is skipped.
+                            if (CheckInventory == null) { continue; }
                             if (CheckInventory.UnableUse) { continue; }
 
                             foreach (var AT in CheckInventory.ItemList) 
@@ -518,6 +518,7 @@ public class EventUnit_Inventory : MonoBehaviour
                         for (int GroupRangeNow = GroupRange.x; GroupRangeNow < GroupRange.y + 1; GroupRangeNow++)
                         {
                             EventUnit_Inventory CheckInventory = Cmd_SearchInventory(GroupRangeNow);
+                            if (CheckInventory == null) { continue; }
                             if (CheckInventory.UnableUse) { continue; }
 
                             foreach (var AT in CheckInventory.ItemList)

@@ -556,6 +556,20 @@ public class RestaurantTests : HostTest
     }
 
     [Fact]
+    public void GroupedStationsSpendAnOutboundEventOnce()
+    {
+        Level();
+        EventUnit_Inventory first = Station("薯条_1", 0), second = Station("薯条_2", 0);
+        first.ItemList[0].Inventory_Out.Add(new OutboundData { OutboundEventID = "出薯条", OutCount = 1, MinEvent = new List<EffectEvent>() });
+        Open();
+        second.ItemList[0].Count = 2; // the second member's items are copies of the first's
+        Raise("出薯条");
+        Frames(1);
+        Assert.Equal((0, 1), (first.ItemList[0].Count, second.ItemList[0].Count));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void HoldStocksOnceWhenHeldLongEnough()
     {
         Level();
