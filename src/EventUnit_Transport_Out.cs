@@ -865,9 +865,9 @@ public class EventUnit_Transport_Out : MonoBehaviour, IPointerDownHandler, IPoin
                 if (AbleUse && Active)
                 {
                     transform.position = UI_MouseSpatula.MousePosition;
-                    // Unlike OnDrag, the distance here uses the spatula position against StartPos
-                    // with no directional rule.
-                    Vector2 currectPos = UI_MouseSpatula.MousePosition;
+                    // Like OnDrag, the distance here uses the anchored position against StartPos,
+                    // but with no directional rule.
+                    Vector2 currectPos = ButtonRect.anchoredPosition;
                     if (Vector2.Distance(StartPos, currectPos) > SlideDis)
                     {
                         SlideActive = true;
