@@ -904,7 +904,7 @@ public class FlyingDutchman_Manager : MonoBehaviour
         //开始设施设备特效与事件
         List<SceneGearInfo> GearContantList = new List<SceneGearInfo>();
         // Only workstations that hold at least one item with Count above 0 are candidates. If none
-        // qualify, selection keeps its earlier value and no highlight is shown.
+        // qualify, every workstation becomes a candidate.
         foreach (SceneGearInfo t in GearInfoList)
         {
             bool hasItem = false;
@@ -927,6 +927,8 @@ public class FlyingDutchman_Manager : MonoBehaviour
             }
         }
         
+        if (GearContantList.Count == 0)
+            GearContantList.AddRange(GearInfoList);
         if (GearContantList.Count > 0)
         {
             if(!TestMode)
