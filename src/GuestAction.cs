@@ -1976,9 +1976,10 @@ public class GuestAction : MonoBehaviour
         switch (CurrectGuestInfo.GuestType)
         {
             case (int)GuestInfo.GuestTypeEnum.派大星:
-                // Patrick Star stores the whole value for his payment phase. Unlike
-                // Cmd_CompareOrderInventory, HoldTimer is not set here, so no re-roll happens.
-                HideCoin = (int)AllChocoValue;
+                // Patrick Star adds the whole value and the combo chip to the coins he holds for his
+                // payment phase. Unlike Cmd_CompareOrderInventory, HoldTimer is not set here, so no
+                // re-roll happens.
+                HideCoin += (int)AllChocoValue + ComboCoinValue;
                 PaySelection = UnityEngine.Random.Range(0, 4);
 
                 GuestPhase = (int)GuestPhaseEnum.支付;

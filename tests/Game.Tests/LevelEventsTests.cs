@@ -511,6 +511,10 @@ public class LevelEventsTests : HostTest
         plain.Cmd_ButtonDown_PatrickStar();
         Frames(1);
         Assert.Equal((1, 0, 1), (bar.Cmd_GetItem("派大星身份证").Count, plain.HideCoin, ExtraAction_PatrickStar.DiamondCount));
+        GuestAction fed = patrick(false, 99);
+        fed.HideCoin = 2; // paid for a line served before the chocolate
+        fed.Cmd_GetChoco();
+        Assert.Equal((5, 6), (fed.HideCoin, fed.GuestPhase));
         Add<ExtraAction_PatrickStar>();
         Quest.QuestFinish = true;
         Frames(1);
