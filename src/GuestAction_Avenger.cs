@@ -42,6 +42,7 @@ public class GuestAction_Avenger : MonoBehaviour
     {
         if (QuestEventManager.Instance == null)
         {
+            HitTimer = float.PositiveInfinity;
             return;
         }
 
