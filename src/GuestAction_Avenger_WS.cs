@@ -151,6 +151,7 @@ public class GuestAction_Avenger_WS : MonoBehaviour
 
                                         HitGuest = CheckGuest;
                                         HitGuest.SpecialAnimator.Play("通用动画_弹跳");
+                                        HitGuest.SpecialAnimator.Update(0);
                                         HitGuest.GetComponentInChildren<Spine.Unity.SkeletonGraphic>().PhysicsPositionInheritanceFactor = new Vector2(2, 2);
                                         gameObject.transform.SetAsLastSibling();
 

@@ -59,7 +59,10 @@ namespace UnityEngine
             else m_StateLengths[i] = seconds;
         }
 
-        void LateUpdate()
+        void LateUpdate() => Update(Time.deltaTime);
+
+        // Applies a pending Play and advances the state by deltaTime, as the engine's own update does.
+        public void Update(float deltaTime)
         {
             if (m_PendingState != null)
             {
@@ -70,7 +73,7 @@ namespace UnityEngine
             }
             int i = m_StateNames.IndexOf(m_State);
             float length = i < 0 ? 1f : m_StateLengths[i];
-            m_Time += Time.deltaTime * m_Speed / length;
+            m_Time += deltaTime * m_Speed / length;
         }
     }
 }
