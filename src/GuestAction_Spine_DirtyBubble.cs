@@ -176,7 +176,10 @@ public class GuestAction_Spine_DirtyBubble : MonoBehaviour
         {
             case 0:
                 CurrectSpine.AnimationState.SetAnimation(0, "泡泡出现", true);
-                ArtRect.localEulerAngles = Vector3.up * 180;
+                if (Action.StartPoint.x < Action.followPosition.x)
+                    ArtRect.localEulerAngles = Vector3.up * 180;
+                else
+                    ArtRect.localEulerAngles = Vector3.zero;
                 break;
             case 1:
                 if (!KeepTime_OverHalf)
