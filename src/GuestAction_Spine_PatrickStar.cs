@@ -96,10 +96,10 @@ public class GuestAction_Spine_PatrickStar : MonoBehaviour
                     break;
                 //吃完离开
                 case -3012:
-                    Animator = Cmd_GetCurrectAnimationName("吃冰");
-                    // Plays the plain "待机" clip name, not the per-character name worked out just
-                    // above; the bounce comes from SpecialAnimator.
-                    CurrectSpine.AnimationState.SetAnimation(0, "待机", false);
+                    Animator = Cmd_GetCurrectAnimationName("待机");
+                    // Plays the per-character "待机" clip worked out just above, once; the bounce
+                    // comes from SpecialAnimator.
+                    CurrectSpine.AnimationState.SetAnimation(0, Animator, false);
                     Action.SpecialAnimator.Play("通用动画_弹跳");
                     this.ArtRect.localEulerAngles = new Vector3(0f, 0f, 0f);
                     break;
