@@ -21,6 +21,9 @@ public class GuestAction_SplateKiller : MonoBehaviour
 
     public float Timer;
 
+    private bool isWandering;
+    private static int wanderingCount;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -64,6 +67,12 @@ public class GuestAction_SplateKiller : MonoBehaviour
             //全局加速控制
             gameObject.transform.SetAsLastSibling();    //前置
 
+            if (!isWandering)
+            {
+                isWandering = true;
+                wanderingCount++;
+            }
+
             // Each full second in phase 16 adds 0.01 to both global rates, for example 10 s adds
             // 0.1. Several wandering guests each add to the shared rates.
             Timer += Time.deltaTime;
@@ -77,12 +86,27 @@ public class GuestAction_SplateKiller : MonoBehaviour
         }
         else
         {
-            // Any instance not in phase 16 zeroes DangerRate every frame, even while another
-            // instance wanders. SpeedRate is not reset.
-            if (GuestAction_SplateKiller_Globle.DangerRate > 0)
+            if (isWandering)
+            {
+                isWandering = false;
+                wanderingCount--;
+            }
+
+            // An instance not in phase 16 zeroes DangerRate only while no instance wanders.
+            // SpeedRate is not reset.
+            if (wanderingCount <= 0 && GuestAction_SplateKiller_Globle.DangerRate > 0)
             {
                 GuestAction_SplateKiller_Globle.DangerRate = 0;
             }
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (isWandering)
+        {
+            isWandering = false;
+            wanderingCount--;
         }
     }
 
