@@ -99,6 +99,7 @@ public class GuestCloth_Panel : MonoBehaviour
         {
             Destroy(Guest_Follow_Grid.transform.GetChild(i).gameObject);
         }
+        SelectGuestIcon = null;
         NeedLoadCount = LootManager.Instance.GuestSkinList.Count;
         foreach (SkinInfo TheSkinInfo in LootManager.Instance.GuestSkinList)
         {
