@@ -212,7 +212,7 @@ public class GuestCloth_SelectSlot_Guest : MonoBehaviour, IBeginDragHandler, IDr
             childTransforms.Add(child);
         }
 
-        closestChild = childTransforms[0];
+        closestChild = childTransforms.Count > 0 ? childTransforms[0] : null;
 
         if (closestChild != null)
         {
