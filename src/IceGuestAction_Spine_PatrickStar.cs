@@ -64,6 +64,7 @@ public class IceGuestAction_Spine_PatrickStar : MonoBehaviour
         if(Action.P_ChangeSelection){
             string name = Cmd_GetCurrectAnimationName("找东西");
             CurrectSpine.AnimationState.SetAnimation(0,name,false);
+            CurrectSpine.AnimationState.AddAnimation(0,Cmd_GetCurrectAnimationName("待机"),true,0);
             ArtRect.localEulerAngles = new Vector3(0,0,0);
             Action.P_ChangeSelection = false;
         }  

@@ -1,4 +1,5 @@
-// Stand-in for the Spine runtime's Spine.AnimationState (not its code): plays one entry per track and raises Start and Complete.
+// Stand-in for the Spine runtime's Spine.AnimationState (not its code): plays one entry per track, with queued ones
+// following it, and raises Start and Complete.
 using System;
 using System.Collections.Generic;
 
@@ -26,6 +27,18 @@ namespace Spine
         {
             Animation animation = data.FindAnimation(animationName) ?? new Animation(animationName, 0);
             return SetCurrent(trackIndex, new TrackEntry(animation, loop));
+        }
+
+        // Queues an entry to follow the track's last one when that completes (a delay of 0 or less), or plays it at once on
+        // an empty track.
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+        {
+            TrackEntry last = GetCurrent(trackIndex);
+            TrackEntry entry = new TrackEntry(data.FindAnimation(animationName) ?? new Animation(animationName, 0), loop);
+            if (last == null) return SetCurrent(trackIndex, entry);
+            while (last.next != null) last = last.next;
+            last.next = entry;
+            return entry;
         }
 
         public TrackEntry SetEmptyAnimation(int trackIndex, float mixDuration)
@@ -67,7 +80,11 @@ namespace Spine
                 if (complete) completed.Add(entry);
             }
             foreach (TrackEntry entry in completed)
+            {
                 Complete?.Invoke(entry);
+                int i = tracks.IndexOf(entry);
+                if (i >= 0 && entry.next != null) SetCurrent(i, entry.next);
+            }
         }
     }
 }

@@ -11,6 +11,8 @@ namespace Spine
 
         // The track time at the previous update; below zero before the first one.
         internal float trackLast = -1;
+        // The entry queued by AddAnimation to play when this one completes.
+        internal TrackEntry next;
 
         public TrackEntry(Animation animation, bool loop)
         {
