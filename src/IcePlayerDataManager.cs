@@ -162,7 +162,7 @@ public class IcePlayerDataManager : MonoBehaviour
                             break;
                         }
                     }
-                    if (PrePrefabInfo.GuestPrefab_Unit != null)
+                    if (PrePrefabInfo != null && PrePrefabInfo.GuestPrefab_Unit != null)
                     {
                         // A special type is recorded only when its prefab exists, so a type
                         // without a prefab can still be picked later.
