@@ -550,9 +550,8 @@ public class LootManager : MonoBehaviour
                     foreach (string name in SpineList)
                     {
                         
-                        // Only the first 普通 skin is taken. Skin_ID stays empty when the base entry
-                        // already exists, so a newly added SkinInfo then gets an empty
-                        // GuestSkinID.
+                        // Only the first 普通 skin is taken. Its name becomes Skin_ID whether or not
+                        // the base entry already exists.
                         if (Skin_ID == "" && name.Contains("普通"))
                         {
                             bool Same = false;
@@ -563,6 +562,7 @@ public class LootManager : MonoBehaviour
                                 if(baseSkin.ID == GuestName + "_普通")
                                 {
                                     Same = true;
+                                    Skin_ID = name;
                                     break;
                                 }
                             }
