@@ -40,6 +40,10 @@ public class LvUp_AutoClick_WS : LvUpUnit
             CurrectLvUpInfo = QuestData_Calculator.Instance.Cmd_ReturnCurrectLvUpInfo(CurrectLvUpInfoID);
             if(CurrectLvUpInfo == null)
             {
+                foreach(PremiseEventInfo _PremiseEventInfo in AbleEventList)
+                {
+                    _PremiseEventInfo.Cmd_LoadEvent();
+                }
                 return;
             }
             int NowLv = CurrectLvUpInfo.NowLv - LvUpDelay;
