@@ -150,10 +150,10 @@ public class LvUp_Gold : MonoBehaviour
 
                 if (DeepFriedUnit != null)
                 {
-                    for (int i = 0; i < DeepFriedUnit.AutoChangeList.Count; i++)
+                    for (int i = 0; i < DeepFriedUnit.AutoChangeList.Count && i < NowStatus.Count; i++)
                     {
-                        // NowStatus is only filled if the fryer was found at activation; if the
-                        // fryer turns up later, this index lookup has no saved entries.
+                        // NowStatus is only filled if the fryer was found at activation; entries
+                        // without a saved value are left as they are.
                         DeepFriedUnit.AutoChangeList[i].HavePunish = NowStatus[i];
                     }
                 }
