@@ -70,9 +70,9 @@ public class LvUp_HideUnit : MonoBehaviour
 
         }
 
-        // The first meal ID is used as an index into SPBurgerUnit. This step runs even when the
+        // The first meal ID is used as an index into SPBurgerUnit. This step is skipped when the
         // calculator instance is absent.
-        if(SPBurgerUnit.Count > QuestData_Calculator.Instance.MealIDList[0] && SPBurgerUnit[QuestData_Calculator.Instance.MealIDList[0]] != null)
+        if(QuestData_Calculator.Instance != null && SPBurgerUnit.Count > QuestData_Calculator.Instance.MealIDList[0] && SPBurgerUnit[QuestData_Calculator.Instance.MealIDList[0]] != null)
         {
             foreach(GameObject X in NormalUnit)
             {
