@@ -127,8 +127,12 @@ public class LvUp_IceCream_WS : LvUp_IceCream
 
             if (SureLv > 0)
             {
-                // Active is never cleared here, so a lower level keeps the machine on.
+                // Active follows the level, so a level of zero turns the machine off.
                 Active = true;
+            }
+            else
+            {
+                Active = false;
             }
 
             if (Active)
