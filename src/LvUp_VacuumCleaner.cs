@@ -180,10 +180,9 @@ public class LvUp_VacuumCleaner : MonoBehaviour
                 NowLv = 0;
             }
 
-            // The stored level is checked here rather than the delayed one, so a delay can show
-            // the art and enable the cycle with ActionKeepTime at zero; each cycle then ends on
-            // its first frame.
-            if(CurrectLvUpInfo.NowLv>0)
+            // The delayed level is checked here, so the art and the cycle stay off until the
+            // stored level exceeds the delay.
+            if(NowLv>0)
             {
                 ArtUnit.SetActive(true);
                 Able = true;

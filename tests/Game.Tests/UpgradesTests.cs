@@ -182,6 +182,24 @@ public class UpgradesTests : HostTest
         Assert.Empty(Engine.Errors);
     }
 
+    // Level 1 with the delay of 1 leaves the vacuum off; level 3 runs it 2 s after each 1 s cooldown.
+    [Theory, InlineData(1), InlineData(3)]
+    public void VacuumPicksUpForItsLevelAboveTheDelayBetweenCooldowns(int nowLv)
+    {
+        Globals(Up("吸尘器", nowLv));
+        LvUp_VacuumCleaner vacuum = Unit<LvUp_VacuumCleaner>("吸尘器", u =>
+        {
+            (u.EventInfo, u.ActionKeepTime_PerLv, u.CD_Time) = (new PremiseEventInfo { PremiseEventID = "自动捡钱" }, 1, 1);
+            (u.ArtUnit, u.AnimatorUnit, u.CD_Colors) = (Obj("吸尘器"), u.gameObject.AddComponent<Animator>(), new List<Color> { Color.white, Color.white });
+            u.CDBar = u.ArtUnit.AddComponent<Image>();
+        });
+        Frames(25);
+        Assert.Equal(nowLv > 1, Events.Cmd_ReturnCurrectEvent("自动捡钱").Active);
+        Frames(45);
+        Assert.False(Events.Cmd_ReturnCurrectEvent("自动捡钱").Active);
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void PlatesFollowTheirEventAtTheLevelsSpeed()
     {
