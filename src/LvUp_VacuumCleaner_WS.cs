@@ -79,10 +79,9 @@ public class LvUp_VacuumCleaner_WS : LvUpUnit
             {
                 CurrectLv = 0;
             }
-            // Visibility is gated on NowLv, not on the delayed level. With NowLv 1 and LvUpDelay 1
-            // the helper shows and is Able but has a run time of 0, so each run phase lasts a
-            // single frame.
-            if (CurrectLvUpInfo.NowLv > 0)
+            // Visibility is gated on the delayed level. With NowLv 1 and LvUpDelay 1 the helper
+            // stays hidden and is not Able, since its run time would be 0.
+            if (CurrectLv > 0)
             {
                 ArtUnit.SetActive(true);
                 Able = true;
@@ -160,7 +159,7 @@ public class LvUp_VacuumCleaner_WS : LvUpUnit
             {
                 CurrectLv = 0;
             }
-            if (CurrectLvUpInfo.NowLv > 0)
+            if (CurrectLv > 0)
             {
                 ArtUnit.SetActive(true);
                 Able = true;
