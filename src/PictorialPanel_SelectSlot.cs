@@ -205,8 +205,8 @@ public class PictorialPanel_SelectSlot : MonoBehaviour, IBeginDragHandler, IDrag
           // appear twice.
           childTransforms.Add(a);
         }
-      // Always recenters on the first child; an empty strip throws here.
-      closestChild = childTransforms[0];
+      // Always recenters on the first child when the strip is not empty.
+      if (childTransforms.Count>0) closestChild = childTransforms[0];
 
       if (closestChild != null)
       {
