@@ -193,8 +193,8 @@ public class PictorialPanel_SkillSelectSlot : MonoBehaviour, IBeginDragHandler, 
         {
           childTransforms.Add(a);
         }
-      // Always recenters on the first icon; an empty strip throws here.
-      closestChild = childTransforms[0];
+      // Always recenters on the first icon; an empty strip recenters on nothing.
+      closestChild = childTransforms.Count > 0 ? childTransforms[0] : null;
 
       if (closestChild != null)
       {
