@@ -682,8 +682,8 @@ public class PlayerDataManager : MonoBehaviour
 
                     return;
                 case 5:
-                    // The hunt relies on case 5 only being chosen when a "汉堡_货架" inventory exists.
-                    // If none holds an item with "面包" in its ID, BurgerWarp stays null.
+                    // The thief goes for the first "汉堡_货架" inventory holding an item with "面包" in its
+                    // ID; with none, no thief comes.
                     GameObject BurgerWarp = null; //扫描场景内所有的，上面有面包的汉堡。因为同时出现的可能性只有一个，因此找到第一个就扔出去
 
                     foreach (EventUnit_Inventory EI in GlobalInventory.Instance.InventoryList)
@@ -704,6 +704,10 @@ public class PlayerDataManager : MonoBehaviour
                                 break;
                             }
                         }
+                    }
+                    if (BurgerWarp == null)
+                    {
+                        return;
                     }
                     GameObject BurgerThief = Instantiate(BurgerThief_Prefab[Random.Range(0, BurgerThief_Prefab.Count)], BurgerThief_Grid.transform);
                     BurgerThief.transform.position = BurgerWarp.transform.position;
