@@ -644,6 +644,11 @@ public class PlayerDataManager_Rogue : PlayerDataManager
                         }
                     }
 
+                    if (Target == null)
+                    {
+                        break;
+                    }
+
                     GameObject NewObj2 = Instantiate(BurgerThief_Prefab[Random.Range(0, BurgerThief_Prefab.Count)], BurgerThief_Grid.transform);
                     NewObj2.transform.position = Target.transform.position;
                     BurgerThiefAction ThiefObj2 = NewObj2.GetComponent<BurgerThiefAction>();
