@@ -214,7 +214,7 @@ public class RogueMode_Manager : MonoBehaviour
     public void Cmd_RefreshLvUpInfo()
     {
         //全局升级项先更新
-        foreach (LvUpUnit LvUpUnit in GlobalLvUpGrid.GetComponents <LvUpUnit>())
+        foreach (LvUpUnit LvUpUnit in GlobalLvUpGrid.GetComponentsInChildren<LvUpUnit>())
         {
             LvUpUnit.Cmd_RefreshLvUpInfo();
         }
