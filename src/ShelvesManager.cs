@@ -285,6 +285,7 @@ public class ShelvesManager : MonoBehaviour
             {
                 GlobalInventory.Instance.SoundEffectPlayer.PlayOneShot(OrderAudio);
             }
+            SellGo.transform.SetParent(null);
             Destroy(SellGo);
         }
 
@@ -355,6 +356,7 @@ public class ShelvesManager : MonoBehaviour
             {
                 SeaGod_OrderQuest.Instance.Cmd_OrderGiveInfo(SellInventory.InventoryID);
             }
+            SellGo.transform.SetParent(null);
             Destroy(SellGo);
             return 1;
         } else
