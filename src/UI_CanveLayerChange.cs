@@ -13,8 +13,8 @@ public class UI_CanveLayerChange : MonoBehaviour
             if (OutEvent.Active)
             {
                 CurrectCanvas.overrideSorting = true;
-                // Sorting layers are set by ID: 1 while active, 0 otherwise.
-                CurrectCanvas.sortingLayerID = 1;
+                // Sorting layers are set by ID: the second layer's ID while active, 0 otherwise.
+                CurrectCanvas.sortingLayerID = SortingLayer.layers[1].id;
             }
             else
             {        
