@@ -1538,7 +1538,7 @@ public class GuestAction_WS : GuestAction
         switch (CurrectGuestInfo.GuestType)
         {
             case 3:
-                HideCoin = (int)TotalValue;
+                HideCoin += (int)TotalValue + TotalComboCoin;
                 PaySelection = Random.Range(0, 4);
                 GuestPhase = 6;
                 Timer = 0f;
