@@ -181,6 +181,7 @@ public class GuestAction_Avenger : MonoBehaviour
 
                                         HitGuest = CheckGuest;
                                         HitGuest.SpecialAnimator.Play("通用动画_弹跳");
+                                        HitGuest.SpecialAnimator.Update(0);
                                         HitGuest.GetComponentInChildren<Spine.Unity.SkeletonGraphic>().PhysicsPositionInheritanceFactor = new Vector2(2, 2);
                                         // Drawn last so the attacker renders on top of the guest
                                         // it displaces.
