@@ -136,6 +136,7 @@ public class GuestAction_Spine_PatrickStar : MonoBehaviour
         {
             Animator = Cmd_GetCurrectAnimationName("找东西");
             CurrectSpine.AnimationState.SetAnimation(0, Animator, false);
+            CurrectSpine.AnimationState.AddAnimation(0, Cmd_GetCurrectAnimationName("待机"), true, 0);
             this.ArtRect.localEulerAngles = new Vector3(0f, 0f, 0f);
             Action.P_ChangeSelection = false;
         }
