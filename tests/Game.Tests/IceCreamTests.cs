@@ -1,4 +1,4 @@
-// Ice-cream mode (issue 12): a day at the ice-cream counter through the game's own classes, the scene built as an
+// Ice-cream mode: a day at the ice-cream counter through the game's own classes, the scene built as an
 // inspector would hold it (objects built inactive, fields set, then activated).
 using System.Collections.Generic;
 using System.Linq;

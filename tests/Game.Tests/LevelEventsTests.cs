@@ -1,4 +1,4 @@
-// Restaurant level events (issue 8). Level() builds the level's managers; PlayerDataManager's and each guest's own loop
+// Restaurant level events. Level() builds the level's managers; PlayerDataManager's and each guest's own loop
 // stay off (a test sets the phase as the guest loop would), while the special component under test runs for real.
 using System;
 using System.Collections.Generic;

@@ -310,7 +310,7 @@ public class WorkshopTests : HostTest
         GameObject level = Obj("Level");
         level.SetActive(false);
         RogueMode_Manager rogue = level.AddComponent<RogueMode_Manager>();
-        rogue.enabled = false; // its floor loop is the rogue issue's; here only its refresh of the upgrades
+        rogue.enabled = false; // its floor loop is tested with the rogue floors; here only its refresh of the upgrades
         rogue.GlobalLvUpGrid = Obj("Global", level.transform);
         rogue.MainCanvasGrid = Obj("Main", level.transform);
         LvUp_AutoActive_WS helper = rogue.GlobalLvUpGrid.AddComponent<LvUp_AutoActive_WS>();
