@@ -32,6 +32,12 @@ public class LvUp_AutoClick_WS : LvUpUnit
     
     void Start()
     {
+        // Premise events must be loaded before Cmd_Able reads PremiseEvent, whether or not the
+        // level entry is found.
+        foreach(PremiseEventInfo _PremiseEventInfo in AbleEventList)
+        {
+            _PremiseEventInfo.Cmd_LoadEvent();
+        }
         // 10 seconds is the base period, and it stays in place when there is no workshop or no
         // level entry.
         ClickDelay = 10f;
@@ -40,10 +46,6 @@ public class LvUp_AutoClick_WS : LvUpUnit
             CurrectLvUpInfo = QuestData_Calculator.Instance.Cmd_ReturnCurrectLvUpInfo(CurrectLvUpInfoID);
             if(CurrectLvUpInfo == null)
             {
-                foreach(PremiseEventInfo _PremiseEventInfo in AbleEventList)
-                {
-                    _PremiseEventInfo.Cmd_LoadEvent();
-                }
                 return;
             }
             int NowLv = CurrectLvUpInfo.NowLv - LvUpDelay;
@@ -97,12 +99,6 @@ public class LvUp_AutoClick_WS : LvUpUnit
             {
                 ClickDelay = 2f;
             }
-        }
-        
-        // Premise events must be loaded before Cmd_Able reads PremiseEvent.
-        foreach(PremiseEventInfo _PremiseEventInfo in AbleEventList)
-        {
-            _PremiseEventInfo.Cmd_LoadEvent();
         }
     }
 
