@@ -25,8 +25,7 @@ namespace Spine
         // A name the data does not hold plays as an animation of length 0, so it completes on the next update.
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            Animation animation = data.FindAnimation(animationName) ?? new Animation(animationName, 0);
-            return SetCurrent(trackIndex, new TrackEntry(animation, loop));
+            return SetCurrent(trackIndex, Entry(animationName, loop));
         }
 
         // Queues an entry to follow the track's last one when that completes (a delay of 0 or less), or plays it at once on
@@ -34,7 +33,7 @@ namespace Spine
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
             TrackEntry last = GetCurrent(trackIndex);
-            TrackEntry entry = new TrackEntry(data.FindAnimation(animationName) ?? new Animation(animationName, 0), loop);
+            TrackEntry entry = Entry(animationName, loop);
             if (last == null) return SetCurrent(trackIndex, entry);
             while (last.next != null) last = last.next;
             last.next = entry;
@@ -52,6 +51,9 @@ namespace Spine
         }
 
         public void ClearTracks() { tracks.Clear(); }
+
+        TrackEntry Entry(string animationName, bool loop) =>
+            new TrackEntry(data.FindAnimation(animationName) ?? new Animation(animationName, 0), loop);
 
         TrackEntry SetCurrent(int trackIndex, TrackEntry entry)
         {
