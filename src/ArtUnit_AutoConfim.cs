@@ -39,7 +39,7 @@ public class ArtUnit_AutoConfim : MonoBehaviour
             }
 
             CurrectScene = SceneManager.GetActiveScene();
-            if (CurrectScene.name.Contains("DiningCarScene"))
+            if (CurrectScene.name.Contains("SeaGodScene"))
             {
                 NowMode = 3;
             }

@@ -442,6 +442,24 @@ public class SeaGodTests : HostTest
     }
 
     [Fact]
+    public void StationArtTakesTheEntryOfItsSceneTheDiningCarAndTheSeaGodSceneEachTheirOwn()
+    {
+        foreach ((string scene, int entry) in new[] { ("WS_DiningCarScene", 2), ("WS_SeaGodScene", 3) })
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+            Frames(1);
+            GameObject o = Off("美术元件");
+            ArtUnit_AutoConfim art = o.AddComponent<ArtUnit_AutoConfim>();
+            art.CurrectImage = o.AddComponent<Image>();
+            art.ArtUnitInfoList = Enumerable.Range(0, 4).Select(i => new ArtUnitInfo { CurrectSprite = new Sprite() }).ToList();
+            o.SetActive(true);
+            Frames(1);
+            Assert.Same(art.ArtUnitInfoList[entry].CurrectSprite, art.CurrectImage.sprite);
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void CounterTakesTheKindTheOutEventNamesThenFallsBackToIdleOnceItsStockIsUsedUp()
     {
         Level();
