@@ -139,9 +139,6 @@ public class EventUnit_SerializationAction : MonoBehaviour, IPointerDownHandler,
                         }
 
                         i.LeftCount += i.ActiveCount;
-                        // Active is set here even for click and hold types, so a click-type
-                        // control enters the held state without a pointer press.
-                        Active = true;
                     }
                 }
             }
@@ -276,10 +273,8 @@ public class EventUnit_SerializationAction : MonoBehaviour, IPointerDownHandler,
             {
                 NowActiveButton = 0;
             }
-            // This is checked before ChangeStatus. When the lap returns to the start, the extra
-            // sequence runs even if something fired on this last step, and no cooldown or append
-            // delay is set.
-            if (NowActiveButton == OriginUnit)
+            // Back at the start with nothing fired, the lap falls through to the extra sequence.
+            if (NowActiveButton == OriginUnit && !ChangeStatus)
             {
                 Cmd_ButtonDown_Active_Extra();
                 break;
@@ -332,7 +327,7 @@ public class EventUnit_SerializationAction : MonoBehaviour, IPointerDownHandler,
             {
                 NowActiveButton_Extra = 0;
             }
-            if (NowActiveButton_Extra == OriginUnit)
+            if (NowActiveButton_Extra == OriginUnit && !ChangeStatus)
             {
                 break;
             }

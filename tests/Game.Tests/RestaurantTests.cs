@@ -511,6 +511,35 @@ public class RestaurantTests : HostTest
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void HeldSequenceStocksOncePerHoldAndItsAppendEntryFollows()
+    {
+        Level();
+        EventUnit_Inventory bread = Station("面包槽", 0);
+        EventUnit_Transport_Out put = Control(bread, 4);
+        put.SerializationCount = new List<int> { 0 };
+        bread.ItemList[1].Inventory_In.Add(new StoreData { StoreEventID = "放肉饼", GetCount = 1, MaxEvent = new List<EffectEvent>() });
+        EventUnit_Transport_Out append = bread.gameObject.AddComponent<EventUnit_Transport_Out>();
+        (append.ButtonType, append.AppendLogic, append.ActiveCount) = (4, true, 1);
+        (append.SerializationCount, append.PremiseEventInfoList) = (new List<int>(), new List<PremiseEventInfo>());
+        append.ActiveEventList = new List<ActiveEventInfo> { new ActiveEventInfo { ActiveEventID = "放肉饼", ActiveEventStatus = true } };
+        GameObject button = Point("长按按钮", 0, 0);
+        button.AddComponent<Image>();
+        EventUnit_SerializationAction seq = put.SerializationOwner = append.SerializationOwner = button.AddComponent<EventUnit_SerializationAction>();
+        (seq.ButtonType, seq.PressTime) = (1, 0.2f);
+        Open();
+
+        seq.OnPointerEnter(null);
+        seq.OnPointerDown(null);
+        Frames(4); // fires at 0.2 s held, then the press ends
+        seq.OnPointerUp(null);
+        Frames(4);
+        Assert.Equal((1, 1), (bread.ItemList[0].Count, bread.ItemList[1].Count)); // a one-slot sequence's append follows
+        Frames(10); // released, the pointer still over it
+        Assert.Equal(1, bread.ItemList[0].Count);
+        Assert.Empty(Engine.Errors);
+    }
+
     // A station's own control of the given type: each firing raises "放面包", which stores one bun (up to 5).
     protected static EventUnit_Transport_Out Control(EventUnit_Inventory inv, int type)
     {
